@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace MagicFramework.Manager.PlatformLayer.Resource
+{
+    /// <summary>
+    /// Data stays null until the load finishes.
+    /// </summary>
+    public class FileLoadResult
+    {
+        public string Path;
+        public byte[] Data;
+
+        public FileLoadResult(string path)
+        {
+            Path = path;
+            Data = null;
+        }
+
+        public void SetData(byte[] data)
+        {
+            Data = data;
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using MagicFramework.Tools;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+namespace MagicFramework.Manager.PlatformLayer.Scene
+{
+    /// <summary>
+    /// Keeps loaded scenes by type and switches which one is current.
+    /// </summary>
+    public class SceneManager : Manager
+    {
+        
+        public SceneBase CurrentScene
+        {
+            get; private set;
+        }
+
+        private Dictionary<SceneType, SceneBase> currentSceneDic = new Dictionary<SceneType, SceneBase>();
+        /// <summary>
+        /// Indexed by (int)SceneType, so this order must match the enum.
+        /// </summary>
+        private readonly string[] scenePaths = new string[]
+        {
+            "Prefab/Scene/MainScene",
+            "Prefab/Scene/ToothBrushScene"
+        };
+
+        /// <summary>
+        /// Non-additive loads unload the current scene and forget it. Additive loads only hide it,
+        /// so a later load of that type calls Show on it again.
+        /// </summary>
+        public void LoadScene(SceneType type, bool isAdditive,bool isAsync = false)
+        {
+            if (CurrentScene != null)
+            {
+                if (!isAdditive)
+                {
+                    currentSceneDic.Remove(CurrentScene.SceneType);
+                    CurrentScene.Unload();
+                }
+                else
+                {
+                    CurrentScene.Hide();
+                }
+            }
+
+            SceneBase sceneBase;
+            if (!currentSceneDic.TryGetValue(type, out sceneBase))
+            {
+                if (isAsync)
+                {
+                    StartCoroutine(AsyncLoadScene(type));
+                }
+                else
+                {
+                    SyncLoadScene(type);
+                }
+            }
+            else
+            {
+                sceneBase.Show();
+                CurrentScene = sceneBase;
+            }
+        }
+
+        private void SyncLoadScene(SceneType type)
+        {
+            // An enum value past the end of scenePaths throws here.
+            var scenePath = scenePaths[(int)type];
+            var scene = ResourceManager.LoadSceneObject(scenePath);
+            if (scene != null)
+            {
+                var sceneBase = scene.GetComponent<SceneBase>();
+                currentSceneDic.Add(type, sceneBase);
+                CurrentScene = sceneBase;
+            }
+            else
+            {
+                LogTool.LogError(@"Can't load scene prefab Path:" + scenePath);
+            }
+        }
+
+        /// <summary>
+        /// Takes the SceneBase from the object named "SceneRoot" and does not record it in
+        /// currentSceneDic. The current scene is also unloaded here a second time.
+        /// </summary>
+        private IEnumerator AsyncLoadScene(SceneType sceneMode)
+        {
+            if (this.CurrentScene != null)
+            {
+                this.CurrentScene.Unload();
+            }
+
+            var sceneRoot = GameObject.Find("SceneRoot");
+            CurrentScene = sceneRoot.GetComponent<SceneBase>();
+
+            yield break;
+        }
+    }
+}

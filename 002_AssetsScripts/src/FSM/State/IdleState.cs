@@ -1,0 +1,25 @@
+using Assets.Scripts.GameLogic.Scene.AppMain;
+using MagicFramework.Manager.LogicLayer.Role.Actor;
+
+namespace Assets.Scripts.FSM.State
+{
+    /// <summary>
+    /// Entering idle only switches the role to the Wait action; Exit and Process have nothing to
+    /// undo or run.
+    /// </summary>
+    public class IdleState : IState
+    {
+        public void Enter(AppSceneBase owner, params object[] args)
+        {
+            owner.Role.SetAction(ActionDef.Wait, false);
+        }
+
+        public void Exit(AppSceneBase owner, params object[] args)
+        {
+        }
+
+        public void Process(AppSceneBase owner, params object[] args)
+        {
+        }
+    }
+}
