@@ -18,7 +18,7 @@ namespace MagicFramework.Tools
             object o = null;
             using (TextReader fs = new StreamReader(new MemoryStream(bytes), new UTF8Encoding(false), false))
             {
-                o = JsonMapper.ToObject(type, fs);
+                o = JsonMapper.ToObject(fs.ReadToEnd(), type);
             }
             return o;
         }

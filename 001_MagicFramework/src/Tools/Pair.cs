@@ -12,15 +12,4 @@ namespace MagicFramework.Tools
 
 		public TSecond Second { get; set; }
 	}
-
-	public class Tripe<TFirst ,TSecond , TThree> : Pair<TFirst, TSecond>
-	{
-		public Tripe(TFirst first, TSecond second, TThree three) : 
-			base(first, second)
-		{
-			Three = three;
-		}
-
-		public TThree Three { get; set; }
-	}
 }

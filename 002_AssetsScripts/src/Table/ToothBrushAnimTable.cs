@@ -19,18 +19,18 @@ namespace Assets.Scripts.Table
 
 		public MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef GetBrushAction()
 		{
-			// A BrushType outside 0 to 2 yields ActionDef.Blank.
-			var d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.Blank;
+			// A BrushType outside 0 to 2 yields ActionDef.Max.
+			var d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.Max;
 			switch( BrushType )
 			{
 				case 0:
-					d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.brushUp;
+					d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.InsideBrush;
 					break;
 				case 1:
-					d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.brushDown;
+					d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.OutsideBrush;
 					break;
 				case 2:
-					d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.Idle_brush;
+					d = MagicFramework.Manager.LogicLayer.Role.Actor.ActionDef.OcclusalBrush;
 					break;
 			}
 			return d;

@@ -11,6 +11,7 @@ namespace Assets.Scripts.Test
 
 		public void Start()
 		{
+			animator = GetComponent<Animator>();
 			animator.SetTrigger ("");
 		}
 	}

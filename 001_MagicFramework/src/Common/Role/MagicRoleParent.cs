@@ -8,8 +8,6 @@ using MagicFramework.Manager.PlatformLayer.Scene;
 using MagicFramework.Manager.PlatformLayer.Resource;
 using MagicFramework.Manager.PlatformLayer.Table;
 using MagicFramework.Common.Table;
-using MagicFramework.Manager.LogicLayer.Role.Effect;
-using MagicFramework.Manager.LogicLayer.Role.UIFollower;
 using UnityEngine;
 
 namespace MagicFramework.Common.Role
@@ -57,7 +55,7 @@ namespace MagicFramework.Common.Role
             //动画模式
             if (data.animation == 0) {
                 // State 0 returns to idle and anything else plays the listening action.
-                var actionType = data.state == 0 ? ActionDef.AnDingJingGu : ActionDef.JingDouDong;
+                var actionType = data.state == 0 ? ActionDef.Idle : ActionDef.Listen;
                 SetAction(actionType);
             }
         }
@@ -69,7 +67,7 @@ namespace MagicFramework.Common.Role
             if (data.animation == 0) {
                 // While speaking, non-zero states play JingDouYun, which is also interaction state
                 // 2.
-                var actionType = data.state == 0 ? ActionDef.AnDingJingGu : ActionDef.JingDouYun;
+                var actionType = data.state == 0 ? ActionDef.Idle : ActionDef.JingDouYun;
                 SetAction(actionType);
             }
         }
@@ -78,7 +76,7 @@ namespace MagicFramework.Common.Role
             var data = (StatePaltformData) arg;
 
             // State 0 shrinks the staff and any other value enlarges it.
-            var actionType = data.state == 0 ? ActionDef.JingGuBangSuo : ActionDef.JingGuBangEX;
+            var actionType = data.state == 0 ? ActionDef.StickSmall : ActionDef.StickBig;
             SetAction(actionType);
         }
         

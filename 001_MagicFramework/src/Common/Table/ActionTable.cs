@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MagicFramework.Farmework;
 using MagicFramework.Manager.LogicLayer.Role.Actor;
-using MagicFramework.Manager.LogicLayer.Role.Effect;
 using MagicFramework.Manager.PlatformLayer.Table;
 using MagicFramework.Tools;
 using UnityEngine;

@@ -4,14 +4,14 @@ using MagicFramework.Manager.LogicLayer.Role.Actor;
 namespace Assets.Scripts.FSM.State
 {
     /// <summary>
-    /// Entering idle only switches the role to the Wait action; Exit and Process have nothing to
+    /// Entering idle only switches the role to the Idle action; Exit and Process have nothing to
     /// undo or run.
     /// </summary>
     public class IdleState : IState
     {
         public void Enter(AppSceneBase owner, params object[] args)
         {
-            owner.Role.SetAction(ActionDef.Wait, false);
+            owner.Role.SetAction(ActionDef.Idle, false);
         }
 
         public void Exit(AppSceneBase owner, params object[] args)

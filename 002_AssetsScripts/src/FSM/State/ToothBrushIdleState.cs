@@ -55,7 +55,7 @@ namespace Assets.Scripts.FSM.State
             owner.Role.MoveToPosition(Vector3.zero, false, 1f, null);
             yield return new WaitForSeconds(1f);
             owner.Role.LocalRotation = Quaternion.identity;
-            owner.Role.SetAction(ActionDef.BrushStandup, false);
+            owner.Role.SetAction(ActionDef.BrushEnd, false);
             yield return new WaitForSeconds(3);
            // The normal controller returns only after the stand-up has had 3 s.
            owner.Role.IsBrushToothController = false;

@@ -58,7 +58,7 @@ namespace Assets.Scripts.FSM.State
         {
             scene.Role.IsBrushToothController = true;
             yield return null;
-            scene.Role.SetAction(ActionDef.Brush, true);
+            scene.Role.SetAction(ActionDef.BrushStart, true);
             // The blend uses the first tooth's side. An empty AnimDatas fails here, before the
             // loop.
             scene.Role.SetAnimatorFloat("LeftRightBlend", toothBrushTable.AnimDatas[currentToothIndex].IsLeft);

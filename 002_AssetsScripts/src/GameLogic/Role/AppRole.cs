@@ -36,7 +36,7 @@ namespace Assets.Scripts.GameLogic.Role
         /// </summary>
         public void OnClickRole(string name)
         {
-            ActionDef argAction = ActionDef.Null;
+            ActionDef argAction = ActionDef.Max;
             switch (name)
             {
                 case "Eye":
@@ -58,7 +58,7 @@ namespace Assets.Scripts.GameLogic.Role
                     argAction = ActionDef.Body;
                     break;
             }
-            if (argAction != ActionDef.Null)
+            if (argAction != ActionDef.Max)
             {
                 ActionTable table = ActionTable.GetActionTable(argAction);
                 // Returns before hiding the toast, so a missing animator state leaves the screen

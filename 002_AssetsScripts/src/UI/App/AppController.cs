@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MagicFramework.Farmework.Core;
 using MagicFramework.Tools;
-using MagicFramework.Manager.LogicLayer.Role.Brush;
 
 namespace Assets.Scripts.UI.App
 {
@@ -124,7 +123,7 @@ namespace Assets.Scripts.UI.App
 			{
 
 				// Unbinding happens only after the user confirms.
-				GuiManager.MessageBox.Show(MagicFramework.Common.UI.MessageBox.MessageBoxController.MessageBoxType.Normal, "是否解除该产品与当前手机的绑定？", () => {
+				GuiManager.MessageBox.Show(MagicFramework.Common.UI.MessageBox.MessageBoxController.MessageBoxType.OkCanel, "是否解除该产品与当前手机的绑定？", () => {
 
 					PaltformManager.PlatformInterface.RemoveSmartHome(data.Id, data.Type);
 					UiView.SmartHomeDeleteMode = false;
@@ -175,7 +174,7 @@ namespace Assets.Scripts.UI.App
 		{
 			base.Show();
             // The home screen sets horizontal orientation every time it shows.
-            GuiManager.Orientation = UiOrientation.Horizontal;
+            GuiManager.Orientation = UiOrientation.Landscape;
 		}
 
         public override void Unload()

@@ -1,7 +1,6 @@
 using MagicFramework.Manager.PlatformLayer.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using MagicFramework.Manager.LogicLayer.Net.Http;
 using LitJson;
 using MagicFramework.Manager;
 using MagicFramework.Common.Platform.Data;
@@ -36,7 +35,7 @@ namespace Assets.Scripts.UI.Phone
         {
             RegisterEvent(MagicFramework.Manager.PlatformLayer.Platform.UnityCommondType.ContactComfirm, ContactComfirmHandler);
             RegisterEvent(MagicFramework.Manager.PlatformLayer.Platform.UnityCommondType.ContactResult, ContactResultHandler);
-            RegisterEvent(MagicFramework.Manager.PlatformLayer.Platform.UnityCommondType.VoiceOutput, VoiceOutPutHandler);
+            RegisterEvent(MagicFramework.Manager.PlatformLayer.Platform.UnityCommondType.VoiceOutState, VoiceOutPutHandler);
             UiView.ButtonComfirm.onClick.AddListener(ComfirmNumberContact);
             UiView.ButtonQuit.onClick.AddListener(QuitHanlder);
         }

@@ -22,8 +22,8 @@ namespace Assets.Scripts.UI.ToothBrush
     {
         public override void InitEventHanlder()
         {
-            RegisterEvent(UnityCommondType.OnToothStateChange, OnToothStateChange);
-            RegisterEvent(UnityCommondType.OnBleStateChange, BleStateChange);
+            RegisterEvent(UnityCommondType.ToothBrushState, OnToothStateChange);
+            RegisterEvent(UnityCommondType.BleStateChange, BleStateChange);
             RegisterEvent(UnityCommondType.UpdateToothBrushTime, UpdateToothBrushTime);
             RegisterEvent(UnityCommondType.GetToothBrushPrize, GetToothBrushPrize);
             UiView.ButtonHome.onClick.AddListener(OnClickHome);
@@ -142,7 +142,7 @@ namespace Assets.Scripts.UI.ToothBrush
 
         private void OnClickHome()
         {
-            SceneManager.LoadScene(SceneType.IdleScene, false, false);
+            SceneManager.LoadScene(SceneType.Main, false, false);
             PaltformManager.PlatformInterface.QuitSmartHomeControl();
         }
 

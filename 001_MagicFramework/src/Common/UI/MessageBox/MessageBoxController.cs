@@ -1,4 +1,3 @@
-using MagicFramework.Common.Audio;
 using MagicFramework.Manager;
 using MagicFramework.Manager.PlatformLayer.UI;
 using UnityEngine.Events;

@@ -74,7 +74,7 @@ namespace MagicFramework.Manager.PlatformLayer.Base
         /// </summary>
         protected void RegisterEvent(string commandName, EventHandler handler)
         {
-            Controller.Instance.RegisterEventCommand(this, commandName, handler);
+            Farmework.Core.Controller.Instance.RegisterEventCommand(this, commandName, handler);
             events.Add(commandName);
         }
 
@@ -84,7 +84,7 @@ namespace MagicFramework.Manager.PlatformLayer.Base
         /// </summary>
         protected void RemoveEvent(string commandName)
         {
-            Controller.Instance.RemoveEventCommand(this, commandName);
+            Farmework.Core.Controller.Instance.RemoveEventCommand(this, commandName);
         }
 
         /// <summary>

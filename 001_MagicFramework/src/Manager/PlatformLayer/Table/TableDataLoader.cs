@@ -5,11 +5,6 @@ using UnityEngine;
 namespace MagicFramework.Manager.PlatformLayer.Table
 {
 
-	public interface IData
-	{
-		void LoadFinishProcess(TableManager manager);
-	}
-
 	public abstract class TableDataLoader : IData
 	{
 		protected int Id;

@@ -11,10 +11,8 @@ using Assets.Scripts.UI.PlayMedia;
 using DG.Tweening;
 using MagicFramework.Common.Platform.Data;
 using MagicFramework.Common.Scene;
-using MagicFramework.Loader;
 using MagicFramework.Manager.LogicLayer.Role;
 using MagicFramework.Manager.LogicLayer.Role.Actor;
-using MagicFramework.Manager.PlatformLayer.AssetBundle;
 using MagicFramework.Manager.PlatformLayer.Audio;
 using MagicFramework.Manager.PlatformLayer.Platform;
 using MagicFramework.Manager.PlatformLayer.Scene;
@@ -45,7 +43,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
         private Camera videoCamera;
 
         /// <summary>
-        /// Only the first MAIN event plays the opening; later ones just refresh the main view.
+        /// Only the first UpdateMainView event plays the opening; later ones just refresh the main view.
         /// </summary>
         private bool isFirstLogin = true;
 
@@ -66,7 +64,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             {
                 sceneObject.SetActive(true);
                 Role.Enable = true;
-                Role.SetAction(ActionDef.Actor_Idel, true);
+                Role.SetAction(ActionDef.Idle, true);
                 AppUi.Show();
                 Role.ShadowEnable = true;
             }
@@ -99,7 +97,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             // first pose never shows.
             Role.LocalScale = Vector3.zero;
             Role.Enable = true;
-            Role.SetAction(ActionDef.Steward_3, true);
+            Role.SetAction(ActionDef.StartUp, true);
             yield return new WaitForSeconds(.1f);
             Role.LocalScale = Vector3.one;
             yield return new WaitForSeconds(6);
@@ -130,10 +128,10 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
 
         protected override void InitEventHandler()
         {
-            RegisterEvent(UnityCommondType.PlayVideoDisplay, PlayVideoHandler);
-            RegisterEvent(UnityCommondType.PlayVideoDisplayState, PlayVideoStateHandler);
-            RegisterEvent(UnityCommondType.MAIN, PlatformOpenMainScene);
-            RegisterEvent(UnityCommondType.SMART_OPEN_CTRL, OpenSceneHandler);
+            RegisterEvent(UnityCommondType.PlayVideo, PlayVideoHandler);
+            RegisterEvent(UnityCommondType.PlayVideoState, PlayVideoStateHandler);
+            RegisterEvent(UnityCommondType.UpdateMainView, PlatformOpenMainScene);
+            RegisterEvent(UnityCommondType.OpenScene, OpenSceneHandler);
             mediaPlayerController.OnEnd += StopMediaPlayer;
             // A video error ends playback the same way a normal end does, so the scene camera and
             // app UI come back.
@@ -141,7 +139,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             {
                 StopMediaPlayer();
             };
-            RegisterEvent(UnityCommondType.WEATHER, UpdateWeather);
+            RegisterEvent(UnityCommondType.UpdateWeather, UpdateWeather);
         }
 
         private void OpenSceneHandler(object arg)
@@ -258,7 +256,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             sceneObject.SetActive(false);
             // Renderers are cached while the room is inactive, so GetComponentsInChildren must
             // include inactive children for the fade to reach them.
-            sceneRenderers = sceneObject.GetComponentsInChildren<Renderer>();
+            sceneRenderers = sceneObject.GetComponentsInChildren<Renderer>(true);
             GuiManager.GetUiController<PhoneController>();
         }
 
@@ -266,7 +264,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
         {
             base.Init();
             GuiManager.Orientation = UiOrientation.Landscape;
-            // In the editor no MAIN event arrives, so the main scene is opened straight away.
+            // In the editor no UpdateMainView event arrives, so the main scene is opened straight away.
             PaltformManager.PlatformInterface.ShowLoginView();
             if (Application.isEditor)
             {
@@ -279,9 +277,9 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             var localSmartType = (SmartType) smartType;
             // The toothbrush type also switches to the brushing scene; the control view opens for
             // every type.
-            if (localSmartType == SmartType.beautifulToothBrush)
+            if (localSmartType == SmartType.Toothbrush)
             {
-                SceneManager.LoadScene(SceneType.Beautiful, true, false);
+                SceneManager.LoadScene(SceneType.ToothBrush, true, false);
                 LogOutputHandler.Watch.Start();
             }
 
@@ -309,7 +307,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
 
         public override SceneType SceneType
         {
-            get { return SceneType.App; }
+            get { return SceneType.Main; }
         }
     }
 }

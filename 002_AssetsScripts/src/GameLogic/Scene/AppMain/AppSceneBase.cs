@@ -1,7 +1,5 @@
 using Assets.Scripts.FSM;
 using Assets.Scripts.GameLogic.Role;
-using MagicFramework.Loader;
-using MagicFramework.Manager.PlatformLayer.AssetBundle;
 using MagicFramework.Manager.PlatformLayer.Scene;
 using MagicFramework.Tools;
 using UnityEngine;

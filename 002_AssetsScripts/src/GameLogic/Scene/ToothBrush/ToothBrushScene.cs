@@ -25,7 +25,7 @@ namespace Assets.Scripts.GameLogic.Scene.ToothBrush
 
 		private Assets.Scripts.UI.ToothBrush.ToothBrushController ToothBrushUi { get { return GuiManager.GetUiController<Assets.Scripts.UI.ToothBrush.ToothBrushController>(); } }
 
-		public override MagicFramework.Manager.PlatformLayer.Scene.SceneType SceneType { get { return MagicFramework.Manager.PlatformLayer.Scene.SceneType.TooBrush; } }
+		public override MagicFramework.Manager.PlatformLayer.Scene.SceneType SceneType { get { return MagicFramework.Manager.PlatformLayer.Scene.SceneType.ToothBrush; } }
 
 		#endregion
 
@@ -108,7 +108,7 @@ namespace Assets.Scripts.GameLogic.Scene.ToothBrush
 			// Both blend values are 0 or 1, derived from the tooth index.
 			Role.SetAnimatorFloat("LeftRightBlend", data.IsLeft);
 			Role.SetAnimatorFloat("UpDownBlend", data.IsUp);
-			Role.SetAction(ActionDef.Idle_normal, false);
+			Role.SetAction(ActionDef.Idle, false);
 			// BrushType must be a valid index into BrushPosition, just as ToothIndex must be into
 			// ToothPostions.
 			var pos = ToothPostions[ data.ToothIndex ].BrushPosition[data.BrushType];
@@ -130,7 +130,7 @@ namespace Assets.Scripts.GameLogic.Scene.ToothBrush
 				if( o != null )
 				{
 					var effGo = (GameObject)o;
-					Role.SetAction(ActionDef.Idle_normal, false);
+					Role.SetAction(ActionDef.Idle, false);
 					ResourceManager.RecycleObject(effGo);
 					MakeToothSmile(data.ToothIndex);
 				}

@@ -23,6 +23,13 @@ namespace MagicFramework.Manager.LogicLayer.Role.Actor
         Fly,
         BrushEnd,
         BrushStart,
+        Eye,
+        Ear,
+        Cap,
+        Standup,
+        Bottom,
+        Body,
+        BrushWait,
         /// <summary>
         /// Fixed at 999 and 1000 so they stay clear of the ordinary action codes.
         /// </summary>
