@@ -208,23 +208,20 @@ namespace UnityEngine
             {
                 return type;
             }
-            var assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            type = FindType(name, AppDomain.CurrentDomain.GetAssemblies());
             foreach (var file in Directory.GetFiles(EngineHost.BaseDirectory, "*.dll"))
             {
-                try
-                {
-                    assemblies.Add(Assembly.Load(AssemblyName.GetAssemblyName(file)));
-                }
-                catch (BadImageFormatException)
-                {
-                }
-            }
-            foreach (var assembly in assemblies)
-            {
-                type = Array.Find(assembly.GetTypes(), t => t.Name == name && typeof(Component).IsAssignableFrom(t));
                 if (type != null)
                 {
                     break;
+                }
+                try
+                {
+                    type = FindType(name, new[] { Assembly.Load(AssemblyName.GetAssemblyName(file)) });
+                }
+                catch (Exception)
+                {
+                    // Not an assembly that this program can load: it holds no component class.
                 }
             }
             if (type == null)
@@ -233,6 +230,19 @@ namespace UnityEngine
             }
             types[name] = type;
             return type;
+        }
+
+        private static Type FindType(string name, Assembly[] assemblies)
+        {
+            foreach (var assembly in assemblies)
+            {
+                var type = Array.Find(assembly.GetTypes(), t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+                if (type != null)
+                {
+                    return type;
+                }
+            }
+            return null;
         }
     }
 
