@@ -32,6 +32,9 @@ public class MediaPlayerCtrl : MonoBehaviour
     /// <summary>Error code: the file does not hold a length in seconds.</summary>
     internal const int ErrorNotAVideo = 2;
 
+    /// <summary>How long a readable video takes to load its first frame, as a cloud video does.</summary>
+    internal const float LoadSeconds = 0.5f;
+
     public Action OnEnd;
 
     /// <summary>
@@ -116,12 +119,16 @@ public class MediaPlayerCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits a frame, then reports a load error, or starts the loaded video and raises OnVideoFirstFrameReady
-    /// (once per load).
+    /// Waits a frame, then reports a load error, or waits LoadSeconds for the first frame, then starts the loaded
+    /// video and raises OnVideoFirstFrameReady (once per load).
     /// </summary>
     public IEnumerator PlayWaitMediaReady()
     {
         yield return null;
+        if (pendingError == 0)
+        {
+            yield return new WaitForSeconds(LoadSeconds);
+        }
         if (pendingError != 0)
         {
             RaiseError();
