@@ -38,7 +38,8 @@ namespace UnityEngine.UI
 
         internal override string Describe()
         {
-            string shown = DescribeGraphic();
+            // A disabled graphic draws nothing.
+            string shown = enabled ? DescribeGraphic() : null;
             if (shown != null && color.a < 1f)
             {
                 shown += " a=" + color.a.ToString("0.##", CultureInfo.InvariantCulture);
