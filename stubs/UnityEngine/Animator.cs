@@ -121,7 +121,7 @@ namespace UnityEngine
 
         private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly HashSet<string> triggers = new HashSet<string>();
+        internal readonly HashSet<string> Triggers = new HashSet<string>();
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -178,7 +178,7 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
+            Triggers.Add(name);
         }
 
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration)

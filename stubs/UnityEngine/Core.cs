@@ -152,6 +152,10 @@ namespace UnityEngine
             if (value)
             {
                 EngineHost.Wake(this);
+                foreach (var particles in GetComponentsInChildren<ParticleSystem>())
+                {
+                    particles.Plays++;
+                }
             }
         }
 

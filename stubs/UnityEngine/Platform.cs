@@ -263,9 +263,14 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>
+    /// Draws nothing; activating its object (again) starts it playing anew, which Plays counts.
+    /// </summary>
     public class ParticleSystem : Component
     {
         public float duration { get; internal set; } = 5f;
+
+        internal int Plays;
     }
 
     /// <summary>
