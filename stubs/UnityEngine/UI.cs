@@ -212,11 +212,16 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// Base of the row and column layouts. Children are not moved.
+    /// Base of the row and column layouts. Children are not moved; `screen` shows a spacing other than 0.
     /// </summary>
     public abstract class HorizontalOrVerticalLayoutGroup : UIBehaviour
     {
         public float spacing { get; set; }
+
+        internal override string Describe()
+        {
+            return spacing != 0f ? "spacing=" + spacing.ToString("0.##", CultureInfo.InvariantCulture) : null;
+        }
     }
 
     /// <summary>
