@@ -13,7 +13,7 @@ namespace Tests
         {
             output = PlayerRun.Run(commands, options);
             Assert.DoesNotContain("Error:", output);
-            return output.Split("\nscreen ").Skip(1).Select(s => s.Split('\n')).ToArray();
+            return PlayerRun.Screens(output);
         }
 
         private static IEnumerable<string> Actor(string commands)

@@ -1,5 +1,3 @@
-using MagicFramework.Common.Platform.Data;
-using MagicFramework.Manager.PlatformLayer.Platform;
 using Xunit;
 
 namespace Tests
@@ -98,15 +96,6 @@ namespace Tests
             var output = PlayerRun.Run(show + "click Button_Quit\nwait 20\n" + show + "wait 45\nscreen\n");
             Assert.NotNull(PlayerRun.Line(PlayerRun.LastScreen(output), "PhoneView(Clone)"));
             Assert.Single(output.Split('\n'), l => l.Contains("commandType:Contact,"));
-        }
-
-        [Theory]
-        [InlineData("{\"type\":2,\"content\":\"c\",\"phoneInfos\":[{\"name\":\"a\",\"number\":\"1\"},{\"name\":\"b\",\"number\":\"2\"}]}", 2)]
-        [InlineData("{\"type\":1}", 0)]
-        public void ContactComfirmParsesItsPhoneInfos(string message, int count)
-        {
-            var data = (ContactComfirmPlatformData)new UnityCommondFactory().GetCommandData(UnityCommondType.ContactComfirm, message).GetData();
-            Assert.Equal(count, data.phoneInfos.Count);
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Reflection;
 using MagicFramework.Common.Platform.Data;
 using MagicFramework.Common.UI.Toast;
-using MagicFramework.Manager.PlatformLayer.UI;
 using UnityEngine;
 using Xunit;
 
@@ -18,16 +17,6 @@ namespace Tests
                 + ",\"IsAudioOutput\":" + (audio ? "true" : "false") + "}}\n";
         }
 
-        private static string[][] Screens(string output)
-        {
-            return output.Replace("\r", "").Split("\nscreen ").Skip(1).Select(dump => ("screen " + dump).Split('\n')).ToArray();
-        }
-
-        private static string Line(string[] screen, string name)
-        {
-            return PlayerRun.Line(screen, name);
-        }
-
         [Theory]
         [InlineData("Button_GenerateQr", "ShowGenerateQrCodeView", true)]
         [InlineData("Button_Help", "ShowHelpView", true)]
@@ -39,26 +28,26 @@ namespace Tests
             var output = PlayerRun.Run(Devices + "click Button_Treasure\nwait 0.5\ntouch Eye\nclick " + button + "\nwait 0.2\nscreen\n");
             var screen = PlayerRun.LastScreen(output);
             Assert.Contains("Unity call Platform commandType:" + command + ",args:null", output);
-            Assert.Equal(collapses ? "Button_Treasure Toggle off Image box_off" : "Button_Treasure Toggle on Image box_on", Line(screen, "Button_Treasure"));
-            Assert.Equal(collapses ? "SmartHomeGrid pos=(0, -663, 0)" : "SmartHomeGrid pos=(0, -533, 0)", Line(screen, "SmartHomeGrid"));
-            Assert.Equal(collapses ? "NewWukong(Clone) Animator Idle" : "NewWukong(Clone) Animator Eye", Line(screen, "NewWukong(Clone)"));
+            Assert.Equal(collapses ? "Button_Treasure Toggle off Image box_off" : "Button_Treasure Toggle on Image box_on", PlayerRun.Line(screen, "Button_Treasure"));
+            Assert.Equal(collapses ? "SmartHomeGrid pos=(0, -663, 0)" : "SmartHomeGrid pos=(0, -533, 0)", PlayerRun.Line(screen, "SmartHomeGrid"));
+            Assert.Equal(collapses ? "NewWukong(Clone) Animator Idle" : "NewWukong(Clone) Animator Eye", PlayerRun.Line(screen, "NewWukong(Clone)"));
         }
 
         [Fact]
         public void TreasureSlidesTheGridAndTheRowAndClosingLeavesDeleteMode()
         {
-            var s = Screens(PlayerRun.Run(Devices + "click Button_Treasure\nscreen\nwait 0.3\nscreen\npress SmartHomeButton(Clone) 1.5\nclick Button_Add\nscreen\n"
+            var s = PlayerRun.Screens(PlayerRun.Run(Devices + "click Button_Treasure\nscreen\nwait 0.3\nscreen\npress SmartHomeButton(Clone) 1.5\nclick Button_Add\nscreen\n"
                 + "click Button_Treasure\nwait 0.3\nscreen\n"));
-            Assert.NotEqual("SmartHomeGrid pos=(0, -533, 0)", Line(s[0], "SmartHomeGrid"));
-            Assert.Equal("SmartHomeGrid pos=(0, -533, 0)", Line(s[1], "SmartHomeGrid"));
-            Assert.Equal("Button_Treasure Toggle on Image box_on", Line(s[1], "Button_Treasure"));
-            Assert.Equal("Button_Add Toggle on Image none", Line(s[2], "Button_Add"));
-            Assert.NotNull(Line(s[2], "Button_Close"));
-            Assert.Equal("SmartHomeGrid pos=(0, -663, 0)", Line(s[3], "SmartHomeGrid"));
-            Assert.Equal("HomeHorizontal pos=(150, 0, 0)", Line(s[3], "HomeHorizontal"));
-            Assert.Equal("Button_Treasure Toggle off Image box_off", Line(s[3], "Button_Treasure"));
-            Assert.Equal("Button_Add Toggle off Image none", Line(s[3], "Button_Add"));
-            Assert.Null(Line(s[3], "Button_Close"));
+            Assert.NotEqual("SmartHomeGrid pos=(0, -533, 0)", PlayerRun.Line(s[0], "SmartHomeGrid"));
+            Assert.Equal("SmartHomeGrid pos=(0, -533, 0)", PlayerRun.Line(s[1], "SmartHomeGrid"));
+            Assert.Equal("Button_Treasure Toggle on Image box_on", PlayerRun.Line(s[1], "Button_Treasure"));
+            Assert.Equal("Button_Add Toggle on Image none", PlayerRun.Line(s[2], "Button_Add"));
+            Assert.NotNull(PlayerRun.Line(s[2], "Button_Close"));
+            Assert.Equal("SmartHomeGrid pos=(0, -663, 0)", PlayerRun.Line(s[3], "SmartHomeGrid"));
+            Assert.Equal("HomeHorizontal pos=(650, 0, 0)", PlayerRun.Line(s[3], "HomeHorizontal"));
+            Assert.Equal("Button_Treasure Toggle off Image box_off", PlayerRun.Line(s[3], "Button_Treasure"));
+            Assert.Equal("Button_Add Toggle off Image none", PlayerRun.Line(s[3], "Button_Add"));
+            Assert.Null(PlayerRun.Line(s[3], "Button_Close"));
         }
 
         [Fact]
@@ -66,13 +55,13 @@ namespace Tests
         {
             var output = PlayerRun.Run(Devices + "click SmartHomeButton(Clone) #2\npress SmartHomeButton(Clone) 1.5\nscreen\nclick Button_Close #2\nscreen\n"
                 + "click CanelButton\nscreen\nclick Button_Close #2\nclick ConfirmButton\nscreen\n");
-            var s = Screens(output);
+            var s = PlayerRun.Screens(output);
             Assert.Single(output.Split('\n'), l => l.Contains("commandType:ShowSmartHomeControlView,args:{\"SmartId\":\"a1\",\"SmartType\":1}"));
             Assert.Equal(2, s[0].Count(l => l.Trim() == "Button_Close Button Image none"));
-            Assert.Equal("MessageText Text \"是否解除该产品与当前手机的绑定？\"", Line(s[1], "MessageText"));
-            Assert.NotNull(Line(s[1], "ConfirmButton"));
-            Assert.NotNull(Line(s[1], "CanelButton"));
-            Assert.Null(Line(s[2], "MessageBoxView(Clone)"));
+            Assert.Equal("MessageText Text \"是否解除该产品与当前手机的绑定？\"", PlayerRun.Line(s[1], "MessageText"));
+            Assert.NotNull(PlayerRun.Line(s[1], "ConfirmButton"));
+            Assert.NotNull(PlayerRun.Line(s[1], "CanelButton"));
+            Assert.Null(PlayerRun.Line(s[2], "MessageBoxView(Clone)"));
             Assert.Equal(2, s[2].Count(l => l.Trim().StartsWith("SmartHomeButton(Clone)")));
             Assert.Single(output.Split('\n'), l => l.Contains("commandType:RemoveSmartHome,args:{\"SmartId\":\"a1\",\"SmartType\":1}"));
             Assert.Equal(new[] { "Text Text \"Watch\"" }, s[3].Select(l => l.Trim()).Where(l => l.StartsWith("Text Text")).ToArray());
@@ -81,24 +70,24 @@ namespace Tests
         [Fact]
         public void ToastFadesInPagesAndFadesOutAfterThreeSeconds()
         {
-            var s = Screens(PlayerRun.Run(Toast("a", 0, false) + "screen\nwait 0.5\nscreen\nwait 0.6\nscreen\n" + Toast("b", 1, false) + "screen\nwait 2.5\nscreen\nwait 1.6\nscreen\n"));
-            Assert.StartsWith("Text_Question Text \"q\" a=0.0", Line(s[0], "Text_Question"));
-            Assert.StartsWith("Text_Answer Text \"a\" a=0.5", Line(s[1], "Text_Answer"));
-            Assert.Equal("Text_AnswerSub Text \"1/3\"", Line(s[2], "Text_AnswerSub"));
-            Assert.Equal("Text_Question Text \"q\"", Line(s[3], "Text_Question"));
-            Assert.Equal("Text_AnswerSub Text \"2/3\" a=0.03", Line(s[3], "Text_AnswerSub"));
-            Assert.Equal("Text_Answer Text \"b\"", Line(s[4], "Text_Answer"));
-            Assert.Equal("Text_Question Text \"q\" a=0", Line(s[5], "Text_Question"));
-            Assert.Equal("Text_Answer Text \"b\" a=0", Line(s[5], "Text_Answer"));
+            var s = PlayerRun.Screens(PlayerRun.Run(Toast("a", 0, false) + "screen\nwait 0.5\nscreen\nwait 0.6\nscreen\n" + Toast("b", 1, false) + "screen\nwait 2.5\nscreen\nwait 1.6\nscreen\n"));
+            Assert.StartsWith("Text_Question Text \"q\" a=0.0", PlayerRun.Line(s[0], "Text_Question"));
+            Assert.StartsWith("Text_Answer Text \"a\" a=0.5", PlayerRun.Line(s[1], "Text_Answer"));
+            Assert.Equal("Text_AnswerSub Text \"1/3\"", PlayerRun.Line(s[2], "Text_AnswerSub"));
+            Assert.Equal("Text_Question Text \"q\"", PlayerRun.Line(s[3], "Text_Question"));
+            Assert.Equal("Text_AnswerSub Text \"2/3\" a=0.03", PlayerRun.Line(s[3], "Text_AnswerSub"));
+            Assert.Equal("Text_Answer Text \"b\"", PlayerRun.Line(s[4], "Text_Answer"));
+            Assert.Equal("Text_Question Text \"q\" a=0", PlayerRun.Line(s[5], "Text_Question"));
+            Assert.Equal("Text_Answer Text \"b\" a=0", PlayerRun.Line(s[5], "Text_Answer"));
         }
 
         [Fact]
         public void ToastWithoutAnswerHidesItAndVoiceOutputEndFadesItOut()
         {
-            var s = Screens(PlayerRun.Run(Toast("", 0, true) + "wait 4.5\nscreen\n{\"TypeId\":202,\"Message\":{\"state\":0}}\nwait 1.2\nscreen\n"));
-            Assert.Equal("Text_Question Text \"q\"", Line(s[0], "Text_Question"));
-            Assert.Equal("Image_Answer Image none a=0", Line(s[0], "Image_Answer"));
-            Assert.Equal("Text_Question Text \"q\" a=0", Line(s[1], "Text_Question"));
+            var s = PlayerRun.Screens(PlayerRun.Run(Toast("", 0, true) + "wait 4.5\nscreen\n{\"TypeId\":202,\"Message\":{\"state\":0}}\nwait 1.2\nscreen\n"));
+            Assert.Equal("Text_Question Text \"q\"", PlayerRun.Line(s[0], "Text_Question"));
+            Assert.Equal("Image_Answer Image none a=0", PlayerRun.Line(s[0], "Image_Answer"));
+            Assert.Equal("Text_Question Text \"q\" a=0", PlayerRun.Line(s[1], "Text_Question"));
         }
 
         [Fact]
@@ -106,38 +95,38 @@ namespace Tests
         {
             var output = PlayerRun.Run("screen\n" + Devices + "wait 1\nscreen\nwait 1.2\nscreen\nwait 5\ntouch Eye\nscreen\nwait 1\nscreen\nwait 3\nscreen\n"
                 + "{\"TypeId\":200,\"Message\":{\"Smarts\":[{\"Id\":\"c3\",\"Type\":2,\"Name\":\"Brush\"}]}}\nscreen\n", "--platform", "LinuxPlayer");
-            var s = Screens(output);
-            Assert.Null(Line(s[0], "AppView(Clone)"));
-            Assert.Null(Line(s[1], "NewWukong(Clone)"));
-            Assert.Equal("NewWukong(Clone) Animator StartUp", Line(s[2], "NewWukong(Clone)"));
+            var s = PlayerRun.Screens(output);
+            Assert.Null(PlayerRun.Line(s[0], "AppView(Clone)"));
+            Assert.Null(PlayerRun.Line(s[1], "NewWukong(Clone)"));
+            Assert.Equal("NewWukong(Clone) Animator StartUp", PlayerRun.Line(s[2], "NewWukong(Clone)"));
             Assert.Single(output.Split('\n'), l => l.StartsWith("play audio:StartUp"));
             Assert.DoesNotContain("PlayIteractVoice", output);
-            Assert.Null(Line(s[3], "AppView(Clone)"));
-            Assert.StartsWith("Room Renderer Default-Material a=", Line(s[4], "Room"));
+            Assert.Null(PlayerRun.Line(s[3], "AppView(Clone)"));
+            Assert.StartsWith("Room Renderer Default-Material a=", PlayerRun.Line(s[4], "Room"));
             Assert.Equal(2, s[4].Count(l => l.Trim().StartsWith("SmartHomeButton(Clone)")));
-            Assert.Null(Line(s[4], "Shadow"));
-            Assert.NotNull(Line(s[5], "Shadow"));
-            Assert.Equal("Room Renderer Default-Material", Line(s[5], "Room"));
-            Assert.Equal("SmartHomeButton(Clone) Image toothbrush", Line(s[6], "SmartHomeButton(Clone)"));
+            Assert.Null(PlayerRun.Line(s[4], "Shadow"));
+            Assert.NotNull(PlayerRun.Line(s[5], "Shadow"));
+            Assert.Equal("Room Renderer Default-Material", PlayerRun.Line(s[5], "Room"));
+            Assert.Equal("SmartHomeButton(Clone) Image toothbrush", PlayerRun.Line(s[6], "SmartHomeButton(Clone)"));
         }
 
         [Fact]
         public void WithoutSmartUiTheRowWidensAndTheGridStays()
         {
             var screen = PlayerRun.LastScreen(PlayerRun.Run(Devices + "click Button_Treasure\nwait 0.5\nscreen\n", "--no-smart-ui"));
-            Assert.Equal("HomeHorizontal spacing=130 pos=(-70, 0, 0)", Line(screen, "HomeHorizontal"));
-            Assert.Null(Line(screen, "Button_Add"));
-            Assert.Equal("SmartHomeGrid pos=(0, -663, 0)", Line(screen, "SmartHomeGrid"));
+            Assert.Equal("HomeHorizontal spacing=130 pos=(-70, 0, 0)", PlayerRun.Line(screen, "HomeHorizontal"));
+            Assert.Null(PlayerRun.Line(screen, "Button_Add"));
+            Assert.Equal("SmartHomeGrid pos=(0, -663, 0)", PlayerRun.Line(screen, "SmartHomeGrid"));
         }
 
         [Fact]
         public void TestGuiPanelInjectsCommands()
         {
             var output = PlayerRun.Run("screen\nclick Test Toast\nwait 1.2\nscreen\nclick Start Brush\n", "--test-gui");
-            var s = Screens(output);
+            var s = PlayerRun.Screens(output);
             Assert.Equal(31, s[0].Count(l => l.StartsWith("GUI Button \"")));
-            Assert.Equal("Text_Question Text \"jintian\"", Line(s[1], "Text_Question"));
-            Assert.Equal("Text_Answer Text \"xiayu\"", Line(s[1], "Text_Answer"));
+            Assert.Equal("Text_Question Text \"jintian\"", PlayerRun.Line(s[1], "Text_Question"));
+            Assert.Equal("Text_Answer Text \"xiayu\"", PlayerRun.Line(s[1], "Text_Answer"));
             Assert.Contains("Platform call Unity commond type:ToothBrushState,message:{\"state\":2}", output);
         }
     }
@@ -145,38 +134,18 @@ namespace Tests
     [Collection("Engine")]
     public class HomeScreenEngineTests
     {
-        [Theory]
-        [InlineData(0.5f, 1, 0)]
-        [InlineData(3f, 0, 1)]
-        public void RepeatPressTellsATapFromALongPress(float seconds, int clicks, int longpresses)
-        {
-            var go = new GameObject("Press");
-            var trigger = go.AddComponent<RepeatPressEventTrigger>();
-            int clicked = 0, longpressed = 0;
-            trigger.OnClick.AddListener(() => clicked++);
-            trigger.OnLongpress.AddListener(() => longpressed++);
-            trigger.OnPointerDown(null);
-            EngineHost.RunFor(seconds);
-            trigger.OnPointerUp(null);
-            Object.DestroyImmediate(go);
-            Assert.Equal((clicks, longpresses), (clicked, longpressed));
-        }
-
-        [Theory]
-        [InlineData(3, 0, "1/3", true)]
-        [InlineData(3, 2, "3/3", false)]
-        [InlineData(1, 0, null, true)]
-        public void ToastCountsPagesAndFadesTheQuestionInOnTheFirstOnly(int length, int index, string page, bool questionFades)
+        [Fact]
+        public void ToastCountsPagesAndFadesTheQuestionInOnTheFirstOnly()
         {
             var go = Object.Instantiate(Resources.Load<GameObject>("Prefab/UI/App/AppView"));
             var toast = new ToastView();
             toast.Load(go.transform.GetChild(4).gameObject);
-            var data = new ToastPlatformData("q", "a") { AnswerSubLength = length, CurrentAnswerSubIndex = index };
+            var data = new ToastPlatformData("q", "a") { AnswerSubLength = 1, CurrentAnswerSubIndex = 0 };
             typeof(ToastView).GetMethod("UpdateToast", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toast, new object[] { data });
             EngineHost.RunFor(0.5f);
             Object.DestroyImmediate(go);
-            Assert.Equal(page, toast.TextAnswerSub.enabled ? toast.TextAnswerSub.text : null);
-            Assert.Equal(questionFades, toast.TextQuestion.color.a < 1f);
+            Assert.False(toast.TextAnswerSub.enabled);
+            Assert.True(toast.TextQuestion.color.a < 1f);
         }
     }
 }

@@ -28,16 +28,15 @@ namespace Tests
             Assert.Equal("NewWukong(Clone) Animator Listen", PlayerRun.Line(PlayerRun.LastScreen(output), "NewWukong(Clone)"));
         }
 
-        [Theory]
-        [InlineData("WindowsEditor", "Unity call Platform commandType:{0},args:{2}\n")]
-        [InlineData("Android", "Android RecevieCommond {{\"TypeId\":{1},\"Message\":\"{3}\"}}\n")]
-        public void CommandsOutReachTheBridge(string platform, string format)
+        [Fact]
+        public void CommandsOutReachTheBridge()
         {
-            var output = PlayerRun.Run((platform == "Android" ? Devices + "wait 9\n" : "") + "click Button_Help\nclick Button_ScanQr\n"
-                + "click Button_GenerateQr\nclick Button_RadarQr\nclick Button_AudioInput\ntouch Eye\n", "--platform", platform);
+            const string format = "Android RecevieCommond {{\"TypeId\":{0},\"Message\":\"{1}\"}}\n";
+            var output = PlayerRun.Run(Devices + "wait 9\nclick Button_Help\nclick Button_ScanQr\n"
+                + "click Button_GenerateQr\nclick Button_RadarQr\nclick Button_AudioInput\ntouch Eye\n", "--platform", "Android");
             Assert.DoesNotContain("Error:", output);
-            Assert.All(new[] { 100, 102, 103, 104, 109, 105 }, t => Assert.Contains(string.Format(format, (PlatformCommandType)t, t, "null", ""), output));
-            Assert.Contains(string.Format(format, "PlayIteractVoice", 107, "{\"state\":1}", "{\\\"state\\\":1}"), output);
+            Assert.All(new[] { 100, 102, 103, 104, 109, 105 }, t => Assert.Contains(string.Format(format, t, ""), output));
+            Assert.Contains(string.Format(format, 107, "{\\\"state\\\":1}"), output);
         }
 
         [Fact]

@@ -39,6 +39,14 @@ namespace Tests
         }
 
         /// <summary>
+        /// Every `screen` dump in the output, in order, as lines.
+        /// </summary>
+        public static string[][] Screens(string output)
+        {
+            return output.Replace("\r", "").Split("\nscreen ").Skip(1).Select(dump => ("screen " + dump).Split('\n')).ToArray();
+        }
+
+        /// <summary>
         /// The lines of the last `screen` dump in the output.
         /// </summary>
         public static string[] LastScreen(string output)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Table;
@@ -10,14 +9,6 @@ namespace Tests
     public class ToothBrushTests
     {
         private const string Open = "{\"TypeId\":213,\"Message\":{\"SmartId\":\"t1\",\"SmartType\":2}}\nwait 1\n";
-
-        /// <summary>
-        /// Every `screen` dump in the output, in order.
-        /// </summary>
-        private static List<string[]> Screens(string output)
-        {
-            return output.Replace("\r", "").Split("\nscreen ").Skip(1).Select(dump => ("screen " + dump).Split('\n')).ToList();
-        }
 
         /// <summary>
         /// The lines of tooth n and what lies below it.
@@ -37,7 +28,7 @@ namespace Tests
         {
             var output = PlayerRun.Run("wait 10\n{\"TypeId\":200,\"Message\":{\"Smarts\":[{\"Id\":\"t1\",\"Type\":2,\"Name\":\"T\"}]}}\n"
                 + "{\"TypeId\":213,\"Message\":{\"SmartId\":\"w1\",\"SmartType\":1}}\nscreen\nclick SmartHomeButton(Clone)\nwait 1\nscreen\n");
-            var screens = Screens(output);
+            var screens = PlayerRun.Screens(output);
             Assert.Contains("commandType:ShowSmartHomeControlView,args:{\"SmartId\":\"w1\",\"SmartType\":1}", output);
             Assert.Null(PlayerRun.Line(screens[0], "ToothBrushScene(Clone)"));
             Assert.Contains("commandType:ShowSmartHomeControlView,args:{\"SmartId\":\"t1\",\"SmartType\":2}", output);
@@ -56,7 +47,7 @@ namespace Tests
             var output = PlayerRun.Run(Open + "{\"TypeId\":209,\"Message\":{\"state\":0}}\nscreen\nclick Button_Play\n"
                 + "{\"TypeId\":209,\"Message\":{\"state\":1}}\nwait 0.5\nscreen\nwait 0.5\nscreen\nclick Button_Play\n"
                 + "{\"TypeId\":209,\"Message\":{\"state\":2}}\nscreen\nclick Button_Play\n");
-            var screens = Screens(output);
+            var screens = PlayerRun.Screens(output);
             Assert.Equal(1, Count(output, "Call Platfrom Times"));
             Assert.Equal(1, Count(output, "commandType:ScanToothBrushDevice"));
             Assert.True(output.IndexOf("ScanToothBrushDevice") < output.IndexOf("{\"state\":1}"));
@@ -75,7 +66,7 @@ namespace Tests
             var output = PlayerRun.Run(Open + "{\"TypeId\":212,\"Message\":{\"RetState\":202}}\n" + string.Format(state, 2) + "wait 0.1\nscreen\nwait 4.5\nscreen\n"
                 + string.Format(state, 1) + "screen\nwait 2\n" + string.Format(state, 2) + "wait 2.5\nscreen\n"
                 + string.Format(state, 0) + "wait 1\nscreen\nwait 1\nscreen\nwait 4\n" + string.Format(state, 2) + "wait 130\nscreen\n");
-            var s = Screens(output);
+            var s = PlayerRun.Screens(output);
             Assert.Null(PlayerRun.Line(s[0], "Prize"));
             Assert.Equal("Button_Play Image play_clk Button", PlayerRun.Line(s[0], "Button_Play"));
             Assert.Equal("NewWukong(Clone) Animator BrushStart", PlayerRun.Line(s[0], "NewWukong(Clone)"));
@@ -109,7 +100,7 @@ namespace Tests
             const string prize = "{{\"TypeId\":212,\"Message\":{{\"RetState\":{0},\"BrushTime\":{1},\"Prizes\":[{{\"prizeNumber\":4}}]}}}}\n";
             var output = PlayerRun.Run(Open + string.Format(prize, 200, 1) + "screen\nclick Button_GetPrize\n" + string.Format(prize, 201, 0) + "screen\n"
                 + string.Format(prize, 202, 1) + "screen\n" + string.Format(prize, 200, 0) + "click Button_Close\n" + string.Format(prize, 500, 0) + "screen\n");
-            var s = Screens(output);
+            var s = PlayerRun.Screens(output);
             Assert.Equal(1, Count(output, "commandType:GetToothBrushPrize,args:"));
             Assert.Contains("\"prizeNumber\":4,\"prizeType\":null}],\"RetState\":200,\"BrushTime\":1}", output);
             Assert.Equal("Text_BrushTime Text \"今天晚上\"", PlayerRun.Line(s[0], "Text_BrushTime"));
@@ -137,13 +128,14 @@ namespace Tests
         [Fact]
         public void HomeGoesBackToTheMainScene()
         {
-            var output = PlayerRun.Run("wait 10\n" + Open + "click Button_Home\nscreen\n");
+            var output = PlayerRun.Run("wait 10\n" + Open + "{\"TypeId\":201,\"Message\":{\"state\":1}}\nwait 1\nclick Button_Home\nwait 1\nscreen\n");
             var screen = PlayerRun.LastScreen(output);
             Assert.Contains("commandType:QuitSmartHomeControl,args:{\"SmartId\":\"t1\",\"SmartType\":2}", output);
             Assert.Equal("screen LandscapeLeft", screen[0]);
             Assert.NotNull(PlayerRun.Line(screen, "AppView(Clone)"));
             Assert.Null(PlayerRun.Line(screen, "ToothBrushView(Clone)"));
             Assert.Null(PlayerRun.Line(screen, "ToothBrushScene(Clone)"));
+            Assert.Equal("NewWukong(Clone) Animator Idle", PlayerRun.Line(screen, "NewWukong(Clone)"));
         }
 
         [Fact]

@@ -26,7 +26,14 @@ namespace Player
             {
                 if (args[i] == "--platform")
                 {
-                    Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]);
+                    RuntimePlatform platform;
+                    if (!Enum.TryParse(args[++i], out platform))
+                    {
+                        Console.WriteLine("Error: unknown platform " + args[i]);
+                        Environment.ExitCode = 1;
+                        return;
+                    }
+                    Application.platform = platform;
                 }
                 entry.IsShowTestGui |= args[i] == "--test-gui";
                 entry.IsDisenableAppSmartUi |= args[i] == "--no-smart-ui";
@@ -37,9 +44,16 @@ namespace Player
             while ((line = Console.ReadLine()) != null)
             {
                 line = line.Trim();
-                if (line.Length > 0)
+                try
                 {
-                    Execute(line);
+                    if (line.Length > 0)
+                    {
+                        Execute(line);
+                    }
+                }
+                catch (FormatException)
+                {
+                    Console.WriteLine("Error: expected seconds in " + line);
                 }
             }
         }
@@ -69,7 +83,14 @@ namespace Player
                     break;
                 case "press":
                     var last = rest.LastIndexOf(' ');
-                    Tap(FindUi(rest.Substring(0, Math.Max(last, 0))), null, Seconds(rest.Substring(last + 1)));
+                    var seconds = Seconds(rest.Substring(last + 1));
+                    var target = FindUi(rest.Substring(0, Math.Max(last, 0)));
+                    if (target == null)
+                    {
+                        Console.WriteLine("Error: no object named " + rest.Substring(0, Math.Max(last, 0)));
+                        break;
+                    }
+                    Tap(target, null, seconds);
                     break;
                 case "touch":
                     var collider = Find(rest).Select(go => go.GetComponent<Collider>()).FirstOrDefault(c => c != null);
@@ -152,12 +173,7 @@ namespace Player
             {
                 index = 1;
             }
-            var found = Find(name).Where(go => go.transform is RectTransform).Skip(index - 1).FirstOrDefault();
-            if (found == null && hash >= 0)
-            {
-                Console.WriteLine("Error: no object named " + name + " #" + index);
-            }
-            return found;
+            return Find(name).Where(go => go.transform is RectTransform).Skip(index - 1).FirstOrDefault();
         }
 
         private static IEnumerable<GameObject> Find(string name)

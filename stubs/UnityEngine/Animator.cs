@@ -1,5 +1,6 @@
 // Stand-in for Unity's Animator and animator controllers: states with a clip length each, the first one the looping
-// default, entered through the "Action" integer or a cross-fade, and left back to the default when their clip has played.
+// default, entered through the "Action" integer or a cross-fade, and left back to the default when their clip has played;
+// deactivated, an Animator goes back to the default state with its parameters cleared.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -136,6 +137,17 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Deactivation: back to the default state with the parameters at their defaults.
+        /// </summary>
+        internal void ClearState()
+        {
+            runtimeAnimatorController = controller;
+            integers.Clear();
+            floats.Clear();
+            Triggers.Clear();
+        }
+
+        /// <summary>
         /// A stable hash of the name (FNV-1a over its characters), the same in every run.
         /// </summary>
         public static int StringToHash(string name)
@@ -153,15 +165,28 @@ namespace UnityEngine
             return controller != null && Array.Exists(controller.animationClips, clip => StringToHash(clip.name) == stateID);
         }
 
+        /// <summary>
+        /// Only an active and enabled Animator plays: an inactive one, as in Unity, drops what it is sent and shows no
+        /// state.
+        /// </summary>
+        private bool Playing
+        {
+            get { return current >= 0 && isActiveAndEnabled; }
+        }
+
         public bool IsInTransition(int layerIndex)
         {
-            return target >= 0;
+            return Playing && target >= 0;
         }
 
         public void SetInteger(string name, int value)
         {
+            if (!Playing)
+            {
+                return;
+            }
             integers[name] = value;
-            if (name == "Action" && controller != null && current >= 0)
+            if (name == "Action")
             {
                 int state = controller.IndexOfAction(value);
                 if (state >= 0)
@@ -183,7 +208,11 @@ namespace UnityEngine
 
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration)
         {
-            int state = controller != null && current >= 0 ? controller.IndexOfState(stateName) : -1;
+            if (!Playing)
+            {
+                return;
+            }
+            int state = controller.IndexOfState(stateName);
             if (state < 0)
             {
                 Debug.LogWarning("Animator.CrossFadeInFixedTime: no state '" + stateName + "' in " + name);
@@ -194,17 +223,17 @@ namespace UnityEngine
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            return current >= 0 ? new[] { new AnimatorClipInfo(controller.animationClips[current]) } : new AnimatorClipInfo[0];
+            return Playing ? new[] { new AnimatorClipInfo(controller.animationClips[current]) } : new AnimatorClipInfo[0];
         }
 
         public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex)
         {
-            return target >= 0 ? new[] { new AnimatorClipInfo(controller.animationClips[target]) } : new AnimatorClipInfo[0];
+            return IsInTransition(layerIndex) ? new[] { new AnimatorClipInfo(controller.animationClips[target]) } : new AnimatorClipInfo[0];
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(current >= 0 ? controller.animationClips[current].length : 0f);
+            return new AnimatorStateInfo(Playing ? controller.animationClips[current].length : 0f);
         }
 
         /// <summary>

@@ -148,6 +148,13 @@ namespace UnityEngine
             {
                 return;
             }
+            if (!value)
+            {
+                foreach (var animator in GetComponentsInChildren<Animator>())
+                {
+                    animator.ClearState();
+                }
+            }
             active = value;
             if (value)
             {

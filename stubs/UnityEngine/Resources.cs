@@ -72,7 +72,8 @@ namespace UnityEngine
     /// <summary>
     /// The prefab format: one GameObject a line, two spaces of indent per level,
     /// `Name: Type Type ...`; `-Name` starts the object inactive, `-Type` the component disabled,
-    /// `Animator=path` gives the Animator its controller, `@x,y,z` sets the local position.
+    /// `Animator=path` gives the Animator its controller, `RectTransform=W,H` the object's size,
+    /// `@x,y,z` sets the local position.
     /// </summary>
     internal static class Prefab
     {
@@ -173,6 +174,11 @@ namespace UnityEngine
             if (type == typeof(RectTransform))
             {
                 go.EnsureRectTransform();
+                if (parts.Length > 1)
+                {
+                    var size = parts[1].Split(',');
+                    ((RectTransform)go.transform).sizeDelta = new Vector2(Number(size[0]), Number(size[1]));
+                }
                 return;
             }
             var component = go.AddComponent(type);

@@ -12,6 +12,11 @@ namespace Assets.Scripts.UI.Tools
 
         Text text;
         Mask mask;
+
+        /// <summary>
+        /// Expects a Mask on this object and a Text among its children; without either, Update
+        /// throws every frame.
+        /// </summary>
         public void Awake()
         {
             mask = GetComponent<Mask>();
