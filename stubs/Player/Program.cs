@@ -84,10 +84,11 @@ namespace Player
                 case "press":
                     var last = rest.LastIndexOf(' ');
                     var seconds = Seconds(rest.Substring(last + 1));
-                    var target = FindUi(rest.Substring(0, Math.Max(last, 0)));
+                    var pressed = rest.Substring(0, Math.Max(last, 0));
+                    var target = FindUi(pressed);
                     if (target == null)
                     {
-                        Console.WriteLine("Error: no object named " + rest.Substring(0, Math.Max(last, 0)));
+                        Console.WriteLine("Error: no object named " + pressed);
                         break;
                     }
                     Tap(target, null, seconds);
