@@ -6,8 +6,14 @@ using Assets.Scripts.GameLogic.Role;
 using Assets.Scripts.Test;
 using Assets.Scripts.UI.Tools;
 using MagicFramework.Common.Platform.Data;
+using MagicFramework.Common.Scene;
+using MagicFramework.Common.Table;
+using MagicFramework.Common.UI.MessageBox;
 using MagicFramework.Manager.PlatformLayer.Resource;
+using MagicFramework.Manager.PlatformLayer.Scene;
+using MagicFramework.Manager.PlatformLayer.Table;
 using MagicFramework.Manager.PlatformLayer.Time;
+using MagicFramework.Manager.PlatformLayer.UI;
 using MagicFramework.Tools;
 using UnityEngine;
 using UnityEngine.UI;
@@ -65,6 +71,7 @@ namespace Tests
             var fired = new List<string>();
             int Add(string name, int repeat) => timers.AddTimer(0.5f, repeat, (id, arg, timer) => fired.Add(name), null);
             var ids = new[] { Add("twice", 2), Add("removed", 1), Add("invoked", 1), Add("restarted", 1) };
+            timers.RemoveTimer(Add("removed at once", 1));
             EngineHost.RunFor(0.3f);
             timers.RemoveTimer(ids[1]);
             timers.RemoveAndInvokeTimer(ids[2]);
@@ -73,6 +80,44 @@ namespace Tests
             Assert.Equal(new[] { "invoked", "twice" }, fired);
             EngineHost.RunFor(1.1f);
             Assert.Equal(new[] { "invoked", "twice", "restarted", "twice", "restarted" }, fired);
+        }
+
+        [Fact]
+        public void MissingResourcesGiveNull()
+        {
+            var resources = Need<ResourceManager>();
+            Need<ObjectPoolManager>();
+            Assert.Null(resources.LoadSceneObject("Prefab/Nothing", true, new GameObject("Parent").transform));
+            Assert.Null(resources.LoadEffect("Effects/Nothing"));
+            Assert.Null(JsonTool.LoadTableData("Config/Json/Nothing", typeof(Dictionary<string, WeatherTable>)));
+            Need<TableManager>().LoadTable(new Pair<System.Type, string>(typeof(CommandTable), "Config/Table/Nothing"));
+            Assert.Null(Need<TableManager>().GetData<CommandTable>(1));
+        }
+
+        [Fact]
+        public void ScenesLoadAtOnceOrOnTheNextFrameAndAreKept()
+        {
+            var scenes = Need<SceneManager>();
+            scenes.LoadScene(SceneType.Weather, false);
+            var first = scenes.CurrentScene;
+            Assert.IsType<WeatherOperate>(first);
+            scenes.LoadScene(SceneType.Weather, false, true);
+            EngineHost.RunFrame();
+            var second = scenes.CurrentScene;
+            Assert.True(first == null && second != null);
+            scenes.LoadScene(SceneType.Weather, true);
+            Assert.Same(second, scenes.CurrentScene);
+            second.Unload();
+        }
+
+        [Fact]
+        public void ConfirmBoxShowsTheConfirmButtonAlone()
+        {
+            var ok = false;
+            Need<GuiManager>().MessageBox.Show(MessageBoxController.MessageBoxType.Comfirm, "m", () => ok = true);
+            Assert.Null(GameObject.Find("CanelButton"));
+            GameObject.Find("ConfirmButton").GetComponent<Button>().onClick.Invoke();
+            Assert.True(ok);
         }
 
         private static GameObject Tree(params string[] children)

@@ -53,8 +53,8 @@ namespace Tests
         [Fact]
         public void DeviceButtonsOpenTheDeviceAndUnbindThroughTheMessageBox()
         {
-            var output = PlayerRun.Run(Devices + "click SmartHomeButton(Clone) #2\npress SmartHomeButton(Clone) 1.5\nscreen\nclick Button_Close #2\nscreen\n"
-                + "click CanelButton\nscreen\nclick Button_Close #2\nclick ConfirmButton\nscreen\n");
+            var output = PlayerRun.Run(Devices + "click SmartHomeButton(Clone) #1\npress SmartHomeButton(Clone) 1.5\nscreen\nclick Button_Close #1\nscreen\n"
+                + "click CanelButton\nscreen\nclick Button_Close #1\nclick ConfirmButton\nscreen\n");
             var s = PlayerRun.Screens(output);
             Assert.Single(output.Split('\n'), l => l.Contains("commandType:ShowSmartHomeControlView,args:{\"SmartId\":\"a1\",\"SmartType\":1}"));
             Assert.Equal(2, s[0].Count(l => l.Trim() == "Button_Close Button Image none"));
@@ -72,6 +72,7 @@ namespace Tests
         {
             var s = PlayerRun.Screens(PlayerRun.Run(Toast("a", 0, false) + "screen\nwait 0.5\nscreen\nwait 0.6\nscreen\n" + Toast("b", 1, false) + "screen\nwait 2.5\nscreen\nwait 1.6\nscreen\n"));
             Assert.StartsWith("Text_Question Text \"q\" a=0.0", PlayerRun.Line(s[0], "Text_Question"));
+            Assert.True(System.Array.FindIndex(s[0], l => l.Trim() == "Toast") > System.Array.FindIndex(s[0], l => l.Trim() == "HomeVertical"));
             Assert.StartsWith("Text_Answer Text \"a\" a=0.5", PlayerRun.Line(s[1], "Text_Answer"));
             Assert.Equal("Text_AnswerSub Text \"1/3\"", PlayerRun.Line(s[2], "Text_AnswerSub"));
             Assert.Equal("Text_Question Text \"q\"", PlayerRun.Line(s[3], "Text_Question"));
@@ -84,7 +85,7 @@ namespace Tests
         [Fact]
         public void ToastWithoutAnswerHidesItAndVoiceOutputEndFadesItOut()
         {
-            var s = PlayerRun.Screens(PlayerRun.Run(Toast("", 0, true) + "wait 4.5\nscreen\n{\"TypeId\":202,\"Message\":{\"state\":0}}\nwait 1.2\nscreen\n"));
+            var s = PlayerRun.Screens(PlayerRun.Run(Toast("a", 0, false) + "wait 1.5\n" + Toast("", 0, true) + "wait 4.5\nscreen\n{\"TypeId\":202,\"Message\":{\"state\":0}}\nwait 1.2\nscreen\n"));
             Assert.Equal("Text_Question Text \"q\"", PlayerRun.Line(s[0], "Text_Question"));
             Assert.Equal("Image_Answer Image none a=0", PlayerRun.Line(s[0], "Image_Answer"));
             Assert.Equal("Text_Question Text \"q\" a=0", PlayerRun.Line(s[1], "Text_Question"));

@@ -51,7 +51,7 @@ namespace Tests
         [Fact]
         public void QuitSendsTheLastOpenedDevice()
         {
-            var output = PlayerRun.Run(Devices + "click SmartHomeButton(Clone) #2\nclick SmartHomeButton(Clone) #1\nwait 0.5\nclick Button_Home\nwait 0.5\n");
+            var output = PlayerRun.Run(Devices + "click SmartHomeButton(Clone) #1\nclick SmartHomeButton(Clone) #2\nwait 0.5\nclick Button_Home\nwait 0.5\n");
             Assert.Equal(new[] { "ShowLogin,args:null", "ShowSmartHomeControlView,args:{\"SmartId\":\"a1\",\"SmartType\":1}",
                 "ShowSmartHomeControlView,args:{\"SmartId\":\"t1\",\"SmartType\":2}", "QuitSmartHomeControl,args:{\"SmartId\":\"t1\",\"SmartType\":2}" },
                 output.Split('\n').Where(l => l.StartsWith("Unity call")).Select(l => l.Substring(32)));

@@ -48,10 +48,12 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("{\"error_code\":0,\"result\":{\"today\":{\"weather_id\":{\"fa\":\"13\"}}}}", "Snow(Clone)", null)]
-        [InlineData("{\"error_code\":10,\"reason\":\"城市错\"}", null, "Error: can't get weather data,reason: 城市错")]
-        [InlineData("", null, null)]
-        public async Task UpdateWeatherAsksTheServiceForTheCity(string answer, string shown, string error)
+        [InlineData("200 OK", "{\"error_code\":0,\"result\":{\"today\":{\"weather_id\":{\"fa\":\"13\"}}}}", "Snow(Clone)", null)]
+        [InlineData("200 OK", "{\"error_code\":10,\"reason\":\"城市错\"}", null, "Error: can't get weather data,reason: 城市错")]
+        [InlineData("200 OK", "", null, null)]
+        [InlineData("500 Internal Server Error", "{\"error_code\":0,\"result\":{\"today\":{\"weather_id\":{\"fa\":\"13\"}}}}", null,
+            "Error: http get error:Response status code does not indicate success: 500 (Internal Server Error).")]
+        public async Task UpdateWeatherAsksTheServiceForTheCity(string status, string answer, string shown, string error)
         {
             var server = new TcpListener(IPAddress.Loopback, 0);
             server.Start();
@@ -63,7 +65,7 @@ namespace Tests
                 while (reader.ReadLine() != "")
                 {
                 }
-                client.GetStream().Write(Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + Encoding.UTF8.GetByteCount(answer) + "\r\n\r\n" + answer));
+                client.GetStream().Write(Encoding.UTF8.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + Encoding.UTF8.GetByteCount(answer) + "\r\n\r\n" + answer));
                 return line;
             });
             var (log, console, proxy) = (new StringWriter(), Console.Out, HttpClient.DefaultProxy);
@@ -71,7 +73,7 @@ namespace Tests
             Console.SetOut(log);
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
             weather.UpdateWeather("北京");
-            for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 2000 && weather.WeatherObject == null && !log.ToString().Contains("reason");)
+            for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 2000 && weather.WeatherObject == null && !log.ToString().Contains("Error:");)
             {
                 EngineHost.RunFrame();
                 Thread.Sleep(5);

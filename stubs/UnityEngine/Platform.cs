@@ -73,6 +73,7 @@ namespace UnityEngine
         private readonly HttpClient client;
         private readonly System.Threading.Tasks.Task<byte[]> download;
         private readonly byte[] fileBytes;
+        private readonly string fileError;
 
         public WWW(string url)
         {
@@ -85,7 +86,16 @@ namespace UnityEngine
             {
                 var path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
                 fileBytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+                fileError = File.Exists(path) ? null : "Couldn't open file " + path;
             }
+        }
+
+        /// <summary>
+        /// Null while loading and after a success; the reason of a failed download or a missing file.
+        /// </summary>
+        public string error
+        {
+            get { return download == null ? fileError : download.IsFaulted ? download.Exception.GetBaseException().Message : null; }
         }
 
         public bool isDone
@@ -279,6 +289,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
+
+        public bool loop { get; set; }
 
         public bool isPlaying
         {

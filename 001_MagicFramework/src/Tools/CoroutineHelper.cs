@@ -17,7 +17,7 @@ namespace MagicFramework.Tools
             var n = 0;
             while (n < frames)
             {
-                yield return new WaitForFixedUpdate();
+                yield return null;
                 n++;
             }
             callback();

@@ -22,7 +22,15 @@ namespace MagicFramework.Tools
 		private static IEnumerator Get(WWW www, Action<string> callBack)
 		{
 			yield return www;
+			var error = www.error;
 			var res = System.Text.Encoding.UTF8.GetString(www.bytes);
+			www.Dispose();
+			// A failed request is logged and does not reach the callback.
+			if (!string.IsNullOrEmpty(error))
+			{
+				LogTool.LogError("http get error:{0}", error);
+				yield break;
+			}
 			if (callBack != null)
 			{
 				callBack(res);

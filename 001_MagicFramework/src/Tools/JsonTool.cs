@@ -16,6 +16,10 @@ namespace MagicFramework.Tools
         {
             var bytes = AppFacade.Instance.GetManager<ResourceManager>().LoadJson(path);
             object o = null;
+            if (bytes == null)
+            {
+                return o;
+            }
             using (TextReader fs = new StreamReader(new MemoryStream(bytes), new UTF8Encoding(false), false))
             {
                 o = JsonMapper.ToObject(fs.ReadToEnd(), type);

@@ -23,7 +23,7 @@ namespace MagicFramework.Common.Scene
         public const string WeatherGetUrl = "http://v.juhe.cn/weather/index";
 
         /// <summary>
-        /// The city is inserted without URL encoding.
+        /// The city is inserted URL-encoded.
         /// </summary>
         public const string WeatherGetData = "cityname={0}&dtype=&format=&key=YOUR_WEATHER_API_KEY";
 
@@ -78,7 +78,7 @@ namespace MagicFramework.Common.Scene
 
         public void UpdateWeather(string city)
         {
-            HttpTool.Get(WeatherGetUrl, string.Format(WeatherGetData, city), s =>
+            HttpTool.Get(WeatherGetUrl, string.Format(WeatherGetData, Uri.EscapeDataString(city)), s =>
             {
                 // Empty responses are ignored silently; a non-zero error_code is logged and
                 // nothing is loaded.

@@ -18,6 +18,7 @@ namespace Assets.Scripts.FSM.State
         private ToothBrushAnimTable toothBrushTable;
         private ToothBrushScene scene;
         private IEnumerator toothBrushAninProcess;
+        private IEnumerator toothAnimProcess;
 
         private int currentToothIndex;
 
@@ -35,6 +36,12 @@ namespace Assets.Scripts.FSM.State
             {
                 scene.StopCoroutine(toothBrushAninProcess);
                 toothBrushAninProcess = null;
+            }
+            // The current tooth's coroutine runs on its own, so it is stopped too.
+            if (toothAnimProcess != null)
+            {
+                scene.StopCoroutine(toothAnimProcess);
+                toothAnimProcess = null;
             }
         }
 
@@ -73,8 +80,8 @@ namespace Assets.Scripts.FSM.State
                     yield return null;
                 }
 
-                yield return scene.StartCoroutine(
-                    ToothBrushAnimProcess(toothBrushTable.AnimDatas[currentToothIndex++]));
+                toothAnimProcess = ToothBrushAnimProcess(toothBrushTable.AnimDatas[currentToothIndex++]);
+                yield return scene.StartCoroutine(toothAnimProcess);
             }
 
             // Cleared before ChangeState so Exit does not stop the very coroutine performing the

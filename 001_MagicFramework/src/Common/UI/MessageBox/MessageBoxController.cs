@@ -73,11 +73,11 @@ namespace MagicFramework.Common.UI.MessageBox
             Show();
             // Puts the box at sibling index 999 so it draws above other UI siblings.
             UiView.SiblingIndex = 999;
-            // Comfirm and AutoDisappear show only the message, with neither button.
+            // Comfirm shows only the confirm button, AutoDisappear only the message.
             if (type==MessageBoxType.Comfirm||type==MessageBoxType.AutoDisappear)
             {
                 UiView.CanelButton.gameObject.SetActive(false);
-                UiView.ConfirmButton.gameObject.SetActive(false);
+                UiView.ConfirmButton.gameObject.SetActive(type==MessageBoxType.Comfirm);
             }else
             {
                 UiView.CanelButton.gameObject.SetActive(true);

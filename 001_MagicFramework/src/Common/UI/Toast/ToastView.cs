@@ -98,6 +98,7 @@ namespace MagicFramework.Common.UI.Toast
                 RecursiveSetColor(ImageAnswer, Color.white, Color.clear, false);
             }
             isShowToast = true;
+            timerId = -1;
             //如果没有语音播放，那么显示3s后隐藏
             if (!data.IsAudioOutput)
             {

@@ -42,6 +42,7 @@ namespace MagicFramework.Manager.PlatformLayer.Audio
             {
                 UnityEngine.AudioSource audio = GetAudioSource(type);
                 audio.clip = ResourceManager.LoadObject<UnityEngine.AudioClip>(path, false);
+                audio.loop = type == AudioType.Loop;
                 UnityEngine.Debug.Log("play audio:"+audio.clip+",source:"+audio);
                 audio.Play();
             }else

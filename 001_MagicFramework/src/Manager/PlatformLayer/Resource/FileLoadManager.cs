@@ -58,6 +58,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
                     loadingFiles.Remove(loader);
                     // The bytes are copied into the result before Dispose, since the WWW data
                     // cannot be used afterwards.
+                    loader.First.Error = loader.Second.error;
                     loader.First.SetData(loader.Second.bytes);
                     loader.Second.Dispose();
                 }

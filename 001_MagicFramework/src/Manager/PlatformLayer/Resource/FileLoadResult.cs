@@ -9,6 +9,10 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
     {
         public string Path;
         public byte[] Data;
+        /// <summary>
+        /// Set when an async load failed; Data is then empty.
+        /// </summary>
+        public string Error;
 
         public FileLoadResult(string path)
         {

@@ -75,7 +75,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
             var prefab = LoadObject<GameObject>(path, needInstance);
             // A parent is applied only to instantiated objects. The object is snapped to the
             // parent's origin with unit scale and no rotation.
-            if (needInstance && parent != null)
+            if (needInstance && parent != null && prefab != null)
             {
                 prefab.transform.SetParent(parent);
                 prefab.transform.localPosition = Vector3.zero;
@@ -118,7 +118,10 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
             if (!effect)
             {
                 effect = LoadObject<GameObject>(path, true);
-                effect.name = path;
+                if (effect != null)
+                {
+                    effect.name = path;
+                }
             }
             return effect;
         }
@@ -126,7 +129,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
         public byte[] LoadJson(string path)
         {
             var textAsset = LoadObject<TextAsset>(path, false);
-            return textAsset.bytes;
+            return textAsset?.bytes;
         }
 
         /// <summary>
@@ -135,7 +138,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
         public string LoadTable(string path)
         {
             var textAsset = LoadObject<TextAsset>(path, false);
-            return textAsset.text;
+            return textAsset?.text;
         }
 
         /// <summary>

@@ -26,7 +26,8 @@ namespace MagicFramework.Manager.PlatformLayer.Scene
         private readonly string[] scenePaths = new string[]
         {
             "Prefab/Scene/MainScene",
-            "Prefab/Scene/ToothBrushScene"
+            "Prefab/Scene/ToothBrushScene",
+            "Prefab/Scene/WeatherScene"
         };
 
         /// <summary>
@@ -85,20 +86,13 @@ namespace MagicFramework.Manager.PlatformLayer.Scene
         }
 
         /// <summary>
-        /// Takes the SceneBase from the object named "SceneRoot" and does not record it in
-        /// currentSceneDic. The current scene is also unloaded here a second time.
+        /// LoadScene has already unloaded or hidden the current scene; the requested one loads
+        /// and is recorded on the next frame.
         /// </summary>
         private IEnumerator AsyncLoadScene(SceneType sceneMode)
         {
-            if (this.CurrentScene != null)
-            {
-                this.CurrentScene.Unload();
-            }
-
-            var sceneRoot = GameObject.Find("SceneRoot");
-            CurrentScene = sceneRoot.GetComponent<SceneBase>();
-
-            yield break;
+            yield return null;
+            SyncLoadScene(sceneMode);
         }
     }
 }

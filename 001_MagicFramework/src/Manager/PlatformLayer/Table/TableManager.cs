@@ -51,6 +51,10 @@ namespace MagicFramework.Manager.PlatformLayer.Table
 			}
 
 			var str = ResourceManager.LoadTable(table.Second);
+			if (str == null)
+			{
+				return;
+			}
 			var strs = System.Text.RegularExpressions.Regex.Split(str, "\r\n");
 			//id都是int类型
 			var dic = new Dictionary<int, IData>();

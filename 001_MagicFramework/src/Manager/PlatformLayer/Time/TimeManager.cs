@@ -35,6 +35,7 @@ namespace MagicFramework.Manager.PlatformLayer.Time
 
 		public void RemoveTimer(int timerId)
 		{
+			waitAddTimers.RemoveAll(t => t.Id == timerId);
 			if (Contains(timerId))
 			{
 				timers[timerId].TimeHanlder = null;

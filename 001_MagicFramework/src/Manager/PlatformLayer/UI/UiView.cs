@@ -103,7 +103,7 @@ namespace MagicFramework.Manager.PlatformLayer.UI
 		public void Show()
 		{
 			Visible = true;
-			SiblingIndex = 0;
+			SetLastSiblingIndex();
 			UiAnimation.EnterAnimation(null);
 		}
 

@@ -141,7 +141,11 @@ namespace Assets.Scripts.GameLogic.Scene.ToothBrush
 		{
 			foreach( var tp in ToothPostions )
 			{
-				tp.Tooth.GetComponent<Renderer>().material = toothCryMat;
+				// A slot with no tooth child stays null and is skipped.
+				if( tp != null )
+				{
+					tp.Tooth.GetComponent<Renderer>().material = toothCryMat;
+				}
 			}
 		}
 

@@ -221,6 +221,10 @@ namespace MagicFramework.Manager.LogicLayer.Role.Actor
         private void EffectProcess(EffectTable table)
         {
             GameObject obj = ResourceManager.LoadEffect(table.EffectPath);
+            if (obj == null)
+            {
+                return;
+            }
             // The effect is named after its path.
             obj.name = table.EffectPath;
             BoneHandler.BindGameObjectInBone(table.BoneName, obj);
