@@ -90,8 +90,9 @@ namespace Tests
             Assert.Null(resources.LoadSceneObject("Prefab/Nothing", true, new GameObject("Parent").transform));
             Assert.Null(resources.LoadEffect("Effects/Nothing"));
             Assert.Null(JsonTool.LoadTableData("Config/Json/Nothing", typeof(Dictionary<string, WeatherTable>)));
-            Need<TableManager>().LoadTable(new Pair<System.Type, string>(typeof(CommandTable), "Config/Table/Nothing"));
-            Assert.Null(Need<TableManager>().GetData<CommandTable>(1));
+            var tables = Need<TableManager>();
+            tables.LoadTable(new Pair<System.Type, string>(typeof(CommandTable), "Config/Table/Nothing"));
+            Assert.Null(tables.GetData<CommandTable>(1));
         }
 
         [Fact]

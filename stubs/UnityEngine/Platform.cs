@@ -85,8 +85,9 @@ namespace UnityEngine
             else
             {
                 var path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
-                fileBytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
-                fileError = File.Exists(path) ? null : "Couldn't open file " + path;
+                var exists = File.Exists(path);
+                fileBytes = exists ? File.ReadAllBytes(path) : new byte[0];
+                fileError = exists ? null : "Couldn't open file " + path;
             }
         }
 
