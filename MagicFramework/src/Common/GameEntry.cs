@@ -14,9 +14,7 @@ namespace MagicFramework.Common
 
         public void Awake()
         {
-            var face = new AppFacade();
-
-            face.StartUp();//初始化
+            new AppFacade().StartUp();//初始化
 
             // The test GUI is only added in the editor, even when IsShowTestGui is set on a device
             // build.

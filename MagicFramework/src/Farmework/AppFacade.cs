@@ -42,8 +42,7 @@ namespace MagicFramework.Farmework
         public void StartCoroutine(IEnumerator ie)
         {
            // Depends on the CoroutineHelper manager added during start-up.
-           var id= GetManager<CoroutineHelper>();
-            id.StartCoroutine(ie);
+            GetManager<CoroutineHelper>().StartCoroutine(ie);
         }
 
         /// <summary>

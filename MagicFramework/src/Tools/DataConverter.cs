@@ -14,9 +14,7 @@ namespace MagicFramework.Tools
         {
             if (!string.IsNullOrEmpty(path) && File.Exists(path))
             {
-                var bytes = File.ReadAllBytes(path);
-                string info = System.Text.Encoding.Default.GetString(bytes);
-                return GetObject<T>(info);
+                return GetObject<T>(System.Text.Encoding.Default.GetString(File.ReadAllBytes(path)));
             }
             LogTool.LogError("can't find path:" + path);
             return default(T);

@@ -14,8 +14,7 @@ namespace MagicFramework.Tools
 				LogTool.Log("can't get null url");
 				return;
 			}
-			var load = url + "?"  + data;
-			var www = new WWW(load);
+			var www = new WWW(url + "?" + data);
 			AppFacade.Instance.StartCoroutine(Get(www, callBack));
 		}
 

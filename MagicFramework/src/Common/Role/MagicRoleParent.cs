@@ -55,8 +55,7 @@ namespace MagicFramework.Common.Role
             //动画模式
             if (data.animation == 0) {
                 // State 0 returns to idle and anything else plays the listening action.
-                var actionType = data.state == 0 ? ActionDef.Idle : ActionDef.Listen;
-                SetAction(actionType);
+                SetAction(data.state == 0 ? ActionDef.Idle : ActionDef.Listen);
             }
         }
 
@@ -67,8 +66,7 @@ namespace MagicFramework.Common.Role
             if (data.animation == 0) {
                 // While speaking, non-zero states play JingDouYun, which is also interaction state
                 // 2.
-                var actionType = data.state == 0 ? ActionDef.Idle : ActionDef.JingDouYun;
-                SetAction(actionType);
+                SetAction(data.state == 0 ? ActionDef.Idle : ActionDef.JingDouYun);
             }
         }
 
@@ -76,8 +74,7 @@ namespace MagicFramework.Common.Role
             var data = (StatePaltformData) arg;
 
             // State 0 shrinks the staff and any other value enlarges it.
-            var actionType = data.state == 0 ? ActionDef.StickSmall : ActionDef.StickBig;
-            SetAction(actionType);
+            SetAction(data.state == 0 ? ActionDef.StickSmall : ActionDef.StickBig);
         }
         
         /// <summary>

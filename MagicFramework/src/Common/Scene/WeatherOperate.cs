@@ -49,8 +49,7 @@ namespace MagicFramework.Common.Scene
             // Waits three frames before loading the prefab.
             CoroutineHelper.AddCallBackInFrames(() =>
             {
-                var weatherBean = ((WeatherPlatformData)data).weatherBean;
-                LoadWeatherPrefab(weatherBean.result.today.weather_id.fa);
+                LoadWeatherPrefab(((WeatherPlatformData)data).weatherBean.result.today.weather_id.fa);
             }, 3);
         }
 

@@ -34,8 +34,7 @@ namespace MagicFramework.Common.Table {
         public override void LoadFinishProcess(TableManager manager) {
             base.LoadFinishProcess(manager);
             foreach (var effectId in effectIds) {
-                var effect = manager.GetData<EffectTable>(effectId);
-                Effects.Add(effect);
+                Effects.Add(manager.GetData<EffectTable>(effectId));
             }
             Tables.Add(ActionType, this);
         }

@@ -37,9 +37,8 @@ namespace MagicFramework.Controller.Command
             AppFacade.Instance.AddManager<GuiManager>();
             AppFacade.Instance.AddManager<CoroutineHelper>();
             AppFacade.Instance.AddManager<ObjectPoolManager>();
-            SceneManager sceneManager = AppFacade.Instance.AddManager<SceneManager>();
             //加载场景
-            sceneManager.LoadScene(SceneType.Main, false, false);
+            AppFacade.Instance.AddManager<SceneManager>().LoadScene(SceneType.Main, false, false);
         }
     }
 }

@@ -39,11 +39,11 @@ namespace MagicFramework.Common.Platform.Data
         public SmartHomePaltformData() { }
 
         /// <summary>
-        /// The id argument goes into style, not into a field named id.
+        /// The arguments are stored in the fields of the same names.
         /// </summary>
-        public SmartHomePaltformData(int id,int state,int commond,string name)
+        public SmartHomePaltformData(int style,int state,int commond,string name)
         {
-            this.style = id;
+            this.style = style;
             this.state = state;
             this.commond = commond;
             this.name = name;
@@ -114,9 +114,9 @@ namespace MagicFramework.Common.Platform.Data
         public static UpdateMainViewData Create()
         {
             var data = new UpdateMainViewData();
-            data.Smarts.Add(new SmartHomeControlData().atuo("11111111", 1, "水晶1"));
-            data.Smarts.Add(new SmartHomeControlData().atuo("11111111", 2, "水晶2"));
-            data.Smarts.Add(new SmartHomeControlData().atuo("11111111", 1, "水晶3"));
+            data.Smarts.Add(new SmartHomeControlData().atuo("11111111", (int)SmartType.Rubik, "水晶1"));
+            data.Smarts.Add(new SmartHomeControlData().atuo("11111111", (int)SmartType.Toothbrush, "水晶2"));
+            data.Smarts.Add(new SmartHomeControlData().atuo("11111111", (int)SmartType.Rubik, "水晶3"));
 
             return data;
         }

@@ -12,7 +12,7 @@ namespace MagicFramework.Common.Platform.Data
         /// </summary>
         private const string TodayWeatherTemplate = "日期：{0}{1}，地点：{2}\n天气:{3}，温度:{4}";
 
-        private const string FeatherWeatherTemplate = "日期：{0}{1}，地点：{2}\n天气:{3}，温度:{4}";
+        private const string FutureWeatherTemplate = "日期：{0}{1}，地点：{2}\n天气:{3}，温度:{4}";
 
         public WeatherData weatherBean;
 
@@ -45,7 +45,7 @@ namespace MagicFramework.Common.Platform.Data
                             // Example: "20240105" becomes "2024年01月05日" plus the week text.
                             var parseDate = DateTime.ParseExact(w.date, "yyyyMMdd", System.Globalization.CultureInfo.CurrentCulture);
 
-                            outPutStr = string.Format(FeatherWeatherTemplate, parseDate.ToString("yyyy年MM月dd日"), w.week,
+                            outPutStr = string.Format(FutureWeatherTemplate, parseDate.ToString("yyyy年MM月dd日"), w.week,
                                 weatherBean.result.today.city, w.weather, w.temperature);
                         }
                     });

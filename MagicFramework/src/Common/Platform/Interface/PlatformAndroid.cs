@@ -37,17 +37,14 @@ namespace MagicFramework.Common.Platform.Interface
 
             var data = new CommandData(type, jsonStr);
 
-            var jsonData = JsonMapper.ToJson(data);
-
             // Calls the Java method RecevieCommond on the activity; that name has to exist on the
             // Android side.
-            CallAndroidMethod("RecevieCommond", new object[] { jsonData });
+            CallAndroidMethod("RecevieCommond", new object[] { JsonMapper.ToJson(data) });
         }
 
         protected AndroidJavaObject GetCurrentActivity()
         {
-            var cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            return cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
         }
 
 

@@ -39,9 +39,7 @@ namespace MagicFramework.Common.Platform.Interface {
             var jsonData = obj == null ? "" : JsonMapper.ToJson(obj);
             var callData = new CommandData(type, jsonData);
 
-            var jsonStr = JsonMapper.ToJson(callData);
-
-            RecevieCommond(jsonStr);
+            RecevieCommond(JsonMapper.ToJson(callData));
         }
     }
 }

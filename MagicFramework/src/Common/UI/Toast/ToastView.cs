@@ -58,8 +58,7 @@ namespace MagicFramework.Common.UI.Toast
 
         private void OnToast(object arg)
         {
-            ToastPlatformData data = (ToastPlatformData)arg;
-            UpdateToast(data);
+            UpdateToast((ToastPlatformData)arg);
             
         }
 

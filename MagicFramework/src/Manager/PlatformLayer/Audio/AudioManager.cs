@@ -13,10 +13,9 @@ namespace MagicFramework.Manager.PlatformLayer.Audio
     public class AudioManager:Manager
     {
         /// <summary>
-        /// Indexed by the AudioType value, so every type below AudioTypeCount needs a slot among
-        /// these 2.
+        /// Indexed by the AudioType value: a slot for every type below AudioTypeCount.
         /// </summary>
-        private readonly List<UnityEngine.AudioSource>[] audioSources = new List<UnityEngine.AudioSource>[2];
+        private readonly List<UnityEngine.AudioSource>[] audioSources = new List<UnityEngine.AudioSource>[(int)AudioType.AudioTypeCount];
         protected override void Init()
         {
             base.Init();

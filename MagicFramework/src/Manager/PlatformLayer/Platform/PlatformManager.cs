@@ -66,8 +66,7 @@ namespace MagicFramework.Manager.PlatformLayer.Platform
             // Expects a JSON object with an integer TypeId and an optional Message. A missing
             // TypeId or a non-integer value throws here.
             var ret = JsonMapper.ToObject(message);
-            var typeId = int.Parse(ret["TypeId"].ToString());
-            var type = (UnityCommondType)typeId;
+            var type = (UnityCommondType)int.Parse(ret["TypeId"].ToString());
             // With no Message key, the handler gets an empty string instead of JSON.
             var jsonDataInMessage = ret.Keys.Contains("Message") ? ret["Message"].ToJson() : "";
 

@@ -80,8 +80,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
                 var pair = new Pair<FileLoadResult, WWW>(result, null);
                 if (loadingFiles.Count<= MaxLoadFileCount)
                 {
-                    var item = new WWW(path);
-                    pair.Second = item;
+                    pair.Second = new WWW(path);
                     loadingFiles.Add(pair);
                 }
                 else
@@ -91,8 +90,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
             }
             else
             {
-                var bytes = PaltformManager.PlatformInterface.LoadAssetFromPacakge(path);
-                result.SetData(bytes);
+                result.SetData(PaltformManager.PlatformInterface.LoadAssetFromPacakge(path));
             }
             return result;
         }

@@ -33,8 +33,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
             var androidManifestPath = AssetBundlePath + "Android";
             if (File.Exists(androidManifestPath))
             {
-                var cont = File.ReadAllBytes(androidManifestPath);
-                var ab = AssetBundle.LoadFromMemory(cont);
+                var ab = AssetBundle.LoadFromMemory(File.ReadAllBytes(androidManifestPath));
                 manifest = ab.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
             }
             else
@@ -52,8 +51,8 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
                 }
                 else
                 {
-                    foreach (var ssst in bundlePath)
-                        bundleAssets.Add(ssst);
+                    foreach (var bundleAsset in bundlePath)
+                        bundleAssets.Add(bundleAsset);
                 }
             }
             else
@@ -67,8 +66,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
         /// </summary>
         public GameObject LoadRole(string path, bool needInstance = true)
         {
-            var prefab = LoadObject<GameObject>(path, needInstance);
-            return prefab;
+            return LoadObject<GameObject>(path, needInstance);
         }
         public GameObject LoadSceneObject(string path, bool needInstance = true,Transform parent = null)
         {
@@ -92,9 +90,8 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
         public GameObject LoadUi(string path, bool needInstance = true)
         {
             var fullPath = string.Format("Prefab/UI/{0}", path);
-            var prefab = LoadObject<GameObject>(fullPath, needInstance);
 
-            return prefab;
+            return LoadObject<GameObject>(fullPath, needInstance);
         }
 
         /// <summary>
@@ -153,8 +150,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
                 return null;
             }
 
-            T obj = null;
-            obj = Resources.Load<T>(path);
+            T obj = Resources.Load<T>(path);
 
             if (obj == null)
             {
@@ -179,13 +175,11 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
             AssetBundle assetBundle = null;
             if (!bundles.ContainsKey(abname))
             {
-                byte[] bytes = null;
                 var path = AssetBundlePath + abname;
                 Debug.LogWarning("LoadFile::>> " + path);
                 LoadDependencies(abname);
 
-                bytes = File.ReadAllBytes(path);
-                assetBundle = AssetBundle.LoadFromMemory(bytes);
+                assetBundle = AssetBundle.LoadFromMemory(File.ReadAllBytes(path));
                 bundles.Add(abname, assetBundle);
             }
             else
@@ -217,8 +211,7 @@ namespace MagicFramework.Manager.PlatformLayer.Resource
             // Load all dependencies.
             for (int i = 0; i < dependencies.Length; i++)
             {
-                var dependence = dependencies[i];
-                LoadAssetBundle(dependence);
+                LoadAssetBundle(dependencies[i]);
             }
         }
         /// <summary>

@@ -76,8 +76,7 @@ namespace MagicFramework.Manager.PlatformLayer.Table
 
 			for (int i = 0; i < chs.Length; i++)
 			{
-				var ch = chs[i];
-				nums[i] = ToInt(ch);
+				nums[i] = ToInt(chs[i]);
 			}
 			return nums;
 		}
@@ -87,9 +86,9 @@ namespace MagicFramework.Manager.PlatformLayer.Table
 		/// </summary>
 		protected float ToFloat(string str)
 		{
-			var changeResultInt = -1f;
-			float.TryParse(str, out changeResultInt);
-			return changeResultInt;
+			var changeResultFloat = -1f;
+			float.TryParse(str, out changeResultFloat);
+			return changeResultFloat;
 		}
 		#endregion
 	}

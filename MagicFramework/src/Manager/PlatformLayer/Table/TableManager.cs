@@ -64,8 +64,7 @@ namespace MagicFramework.Manager.PlatformLayer.Table
 				{
 					var data = System.Text.RegularExpressions.Regex.Split(strs[i], ",");
 					var id = int.Parse(data[0]);
-					var d = Activator.CreateInstance(table.First, id, data);
-					dic.Add(id, (IData) d);
+					dic.Add(id, (IData) Activator.CreateInstance(table.First, id, data));
 				}
 			}
 			tableDics.Add(table.First, dic);
@@ -88,8 +87,7 @@ namespace MagicFramework.Manager.PlatformLayer.Table
 				{
 					var d = (System.Collections.DictionaryEntry) en.Current;
 					var id = int.Parse((string) en.Key);
-					var data = (IData) d.Value;
-					dics.Add(id, data);
+					dics.Add(id, (IData) d.Value);
 				}
 				tableDics.Add(t.First, dics);
 			}

@@ -76,8 +76,7 @@ namespace MagicFramework.Manager.PlatformLayer.Time
 			var en = timers.GetEnumerator();
 			while (en.MoveNext())
 			{
-				var pair = en.Current;
-				var item = pair.Value;
+				var item = en.Current.Value;
 				item.SurplusTime -= UnityEngine.Time.deltaTime;
 				if (item.SurplusTime <= 0)
 				{
@@ -112,8 +111,7 @@ namespace MagicFramework.Manager.PlatformLayer.Time
 			//处理等待移除的timer
 			for (var i = 0; i < removeTimerIds.Count; i++)
 			{
-				var timerId = removeTimerIds[i];
-				timers.Remove(timerId);
+				timers.Remove(removeTimerIds[i]);
 			}
 			removeTimerIds.Clear();
 		}

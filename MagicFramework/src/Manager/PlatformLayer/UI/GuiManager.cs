@@ -37,10 +37,10 @@ namespace MagicFramework.Manager.PlatformLayer.UI
 					return;
 				}
 				orientation = value;
-				var landscape = orientation == UiOrientation.Portrait;
-				uiRootScaler.referenceResolution = landscape ? new Vector2(devUiWidth, devUiHeigh) : new Vector2(devUiHeigh, devUiWidth);
-				uiRootScaler.matchWidthOrHeight = landscape ? 1 : 0;
-				Screen.orientation = landscape ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
+				var portrait = orientation == UiOrientation.Portrait;
+				uiRootScaler.referenceResolution = portrait ? new Vector2(devUiWidth, devUiHeigh) : new Vector2(devUiHeigh, devUiWidth);
+				uiRootScaler.matchWidthOrHeight = portrait ? 1 : 0;
+				Screen.orientation = portrait ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
 			}
 		}
 

@@ -30,12 +30,11 @@ namespace MagicFramework.Manager.PlatformLayer.UI
 		public virtual void Load(string uiDef, GameObject uiRoot)
 		{
 			UiRoot = uiRoot;
-			var uiPath = uiDef;
-			var uiPerfab = ResourceManager.LoadUi(uiPath, true);
+			var uiPerfab = ResourceManager.LoadUi(uiDef, true);
 
 			if (uiPerfab == null)
 			{
-				LogTool.LogError("can't find uiDef:{0} prefab path:{1}!", uiDef, uiPath);
+				LogTool.LogError("can't find uiDef:{0} prefab path:{1}!", uiDef, uiDef);
 				return;
 			}
 			Load(uiPerfab);
