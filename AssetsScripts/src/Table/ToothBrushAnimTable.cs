@@ -66,13 +66,12 @@ namespace Assets.Scripts.Table
 				}
 				else
 				{
-					var anim = new ToothBrushAnimData()
+					AnimDatas.Add(new ToothBrushAnimData()
 					{
 						ToothIndex 	= ToInt(strs[0]),
 						BrushTime 	= ToFloat(strs[1]),
 						BrushType 	= ToInt(strs[2])
-					};
-					AnimDatas.Add(anim);
+					});
 				}
 			}
 		}

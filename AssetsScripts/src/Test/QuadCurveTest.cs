@@ -46,8 +46,7 @@ namespace Assets.Scripts.Test
 
 			// Quadratic Bezier from the left point, pulled toward forward, ending at the right
 			// point.
-			var pos = Mathf.Pow(1 - t, 2) * p0  + 2 * t * (1 - t) * p1 + Mathf.Pow(t, 2) * p2;
-			return pos;
+			return Mathf.Pow(1 - t, 2) * p0  + 2 * t * (1 - t) * p1 + Mathf.Pow(t, 2) * p2;
 		}
 
 		public Vector3 GetRoundnessPoint( int index, int maxIndex )

@@ -48,8 +48,7 @@ namespace Assets.Scripts.FSM.State
         {
             owner.Role.SetAction(ActionDef.BrushWait, false);
             // IsLeft > 0 turns the role to 90 degrees, otherwise to 270.
-            int offset = animData.IsLeft > 0 ? 90 : 270;
-            owner.Role.SetLookAt(owner.RolePos, offset, 0.5f);
+            owner.Role.SetLookAt(owner.RolePos, animData.IsLeft > 0 ? 90 : 270, 0.5f);
             yield return new WaitForSeconds(0.5f);
             Debug.Log(owner.Role.LocalRotation.eulerAngles);
             owner.Role.MoveToPosition(Vector3.zero, false, 1f, null);

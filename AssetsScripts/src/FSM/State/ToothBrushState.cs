@@ -25,9 +25,8 @@ namespace Assets.Scripts.FSM.State
         public void Enter(AppSceneBase owner, params object[] args)
         {
             currentToothIndex = 0;
-            int toothBrushTableId = (int) args[0];
             // A missing table id leaves this null, and Process then does nothing.
-            toothBrushTable = TableManager.GetData<ToothBrushAnimTable>(toothBrushTableId);
+            toothBrushTable = TableManager.GetData<ToothBrushAnimTable>((int) args[0]);
         }
 
         public void Exit(AppSceneBase owner, params object[] args)

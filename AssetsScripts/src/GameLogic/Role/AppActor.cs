@@ -35,8 +35,7 @@ namespace Assets.Scripts.GameLogic.Role
         {
             set
             {
-                var argController = value ? toothBrushAnimatorController : normalAnimatorController;
-                Animator.runtimeAnimatorController = argController;
+                Animator.runtimeAnimatorController = value ? toothBrushAnimatorController : normalAnimatorController;
             }
         }
     }

@@ -82,16 +82,14 @@ namespace Assets.Scripts.GameLogic.Role
         /// </summary>
         public void SetLookAt(Transform direction,float offset,float duration = 0)
         {
-            Transform temb = Actor.UnityPrefab.transform;
-            temb.rotation = Quaternion.Euler(new Vector3(0, offset, 0));
+            Actor.UnityPrefab.transform.rotation = Quaternion.Euler(new Vector3(0, offset, 0));
         }
 
         public bool ShadowEnable
         {
             set
             {                
-                AppActor argActor = (AppActor) Actor;
-                argActor.ShadowEnable = value;
+                ((AppActor) Actor).ShadowEnable = value;
             }
         }
 
@@ -99,8 +97,7 @@ namespace Assets.Scripts.GameLogic.Role
         {
             set
             {
-                AppActor argActor = (AppActor) Actor;
-                argActor.IsBrushToothController = value;
+                ((AppActor) Actor).IsBrushToothController = value;
             }
         }
     }

@@ -1,5 +1,6 @@
 using DG.Tweening;
 using System.Collections.Generic;
+using Assets.Scripts.GameLogic;
 using Assets.Scripts.Table;
 using MagicFramework.Manager.PlatformLayer.UI;
 using MagicFramework.Common.Platform.Data;
@@ -49,28 +50,28 @@ namespace Assets.Scripts.UI.App
 		{
 			PaltformManager.PlatformInterface.ShowGenerateQrCodeView();
 			//转到原生话
-			facade.SendMessageCommand("SwitchNative", null);
+			facade.SendMessageCommand(EventDef.SWITCH_NATIVE, null);
 		}
 
         private void OnClickRadarQr()
         {
             // Same pattern as the other native pages: open the view, then send SwitchNative.
             PaltformManager.PlatformInterface.ShowRadarQrCodeView();
-			facade.SendMessageCommand("SwitchNative", null);
+			facade.SendMessageCommand(EventDef.SWITCH_NATIVE, null);
         }
 
 		private void OnClickHelp()
 		{
 			PaltformManager.PlatformInterface.ShowHelpView();
 			//转到原生话
-			facade.SendMessageCommand("SwitchNative", null);
+			facade.SendMessageCommand(EventDef.SWITCH_NATIVE, null);
 		}
 
 		private void OnClickScanQrCode()
 		{
 			PaltformManager.PlatformInterface.ShowScanQrCodeView();
 			//转到原生话
-			facade.SendMessageCommand("SwitchNative", null);
+			facade.SendMessageCommand(EventDef.SWITCH_NATIVE, null);
 		}
 
 		private void OnClickUiButton(string uiname)

@@ -70,8 +70,7 @@ namespace Assets.Scripts.UI.App
             	Hori.spacing = 130;
             	ToggleAdd.gameObject.SetActive(false);
             }
-            var toastGo = Toast.gameObject;
-            ToastView.Load(toastGo);
+            ToastView.Load(Toast.gameObject);
         }
 
         public void SetUiEvent(UnityEngine.Events.UnityAction<SmartHomeControlData> clickSmartHome, UnityEngine.Events.UnityAction<SmartHomeControlData, SmartHomeButtonView> deleteSmartHome)
@@ -130,24 +129,21 @@ namespace Assets.Scripts.UI.App
         public void TreasureState( bool state )
         {
             var img = ButtonTreasure.GetComponent<Image>();
-            var spritePath = state ? "Main/box_on" : "Main/box_off";
-            img.sprite = ResourceManager.LoadSprite( spritePath );
+            img.sprite = ResourceManager.LoadSprite( state ? "Main/box_on" : "Main/box_off" );
             ButtonTreasure.isOn = state;
 			// The grid only slides when it has children and the smart UI is enabled.
 			if(Grid.transform.childCount > 0 && !isDisenableAppSmartUi)
 			{
 	            var pos = GetFinalPos(state);
-	            var a = 0.2f;
-	            Grid.transform.DOLocalMove(pos, a);
+	            Grid.transform.DOLocalMove(pos, 0.2f);
 			}
             var paddingX = -70f;
             var offsetX = 120f;//过渡区域
-            var toX = 0.2f;
+            var duration = 0.2f;
             // Open puts the row at -70. Closed puts it at width - 70 + 120; e.g. a width of 400
             // gives 450.
             var rectX = state ? paddingX : Hori.GetComponent<RectTransform>().rect.width + paddingX + offsetX; 
-            var hoPos = new Vector3(rectX, Hori.transform.localPosition.y);
-            Hori.transform.DOLocalMove(hoPos, toX);
+            Hori.transform.DOLocalMove(new Vector3(rectX, Hori.transform.localPosition.y), duration);
         }
 
         private Vector3 GetFinalPos(bool state)
@@ -158,8 +154,7 @@ namespace Assets.Scripts.UI.App
             // e.g. a height of 800 gives 167.
             var rectYY = state ? Grid.GetComponent<RectTransform>().rect.height + paddingY + offsetY:paddingY; 
 
-            var pos = new Vector3(Grid.transform.localPosition.x, rectYY);
-            return pos;
+            return new Vector3(Grid.transform.localPosition.x, rectYY);
         }
 
         public void Reset()

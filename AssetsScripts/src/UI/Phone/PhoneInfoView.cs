@@ -1,6 +1,5 @@
 using Assets.Scripts.GameLogic.Config;
 using MagicFramework.Farmework;
-using MagicFramework.Farmework.Core;
 using MagicFramework.Manager.PlatformLayer.Resource;
 using MagicFramework.Manager.PlatformLayer.UI;
 using UnityEngine;
@@ -33,9 +32,7 @@ namespace Assets.Scripts.UI.Phone
         {
             PhoneInfoView infoView = new PhoneInfoView();
 
-            ResourceManager resourceManager = ((Facade)AppFacade.Instance).GetManager<ResourceManager>();
-
-            GameObject obj = resourceManager.LoadUi("Phone/MultiplePhoneView", true);
+            GameObject obj = AppFacade.Instance.GetManager<ResourceManager>().LoadUi("Phone/MultiplePhoneView", true);
             obj.transform.SetParent(parent, false);
             infoView.Load(obj);
             return infoView;

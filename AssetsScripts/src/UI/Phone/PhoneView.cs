@@ -74,17 +74,16 @@ namespace Assets.Scripts.UI.Phone
             // Shown again on every rebuild because the multi-contact branch hides it.
             ButtonComfirm.gameObject.SetActive(true);
 
-            string messageTypeName = data.type == 1 ? "5_tp" : "6_mg";
-            MessageType.sprite = ResourceManager.LoadSprite("Message/" + messageTypeName);
+            MessageType.sprite = ResourceManager.LoadSprite("Message/" + (data.type == 1 ? "5_tp" : "6_mg"));
             // An empty name on the first entry selects number mode instead of contact mode.
-            bool independ = string.IsNullOrEmpty(data.phoneInfos[0].name);
-            NumberMode.gameObject.SetActive(independ);
-            ContactsMode.gameObject.SetActive(!independ);
+            bool isNumberMode = string.IsNullOrEmpty(data.phoneInfos[0].name);
+            NumberMode.gameObject.SetActive(isNumberMode);
+            ContactsMode.gameObject.SetActive(!isNumberMode);
             var contentstr = string.IsNullOrEmpty(data.content) ? "【内容为空】" : data.content;
             // Text of 9 characters or fewer is kept whole. A 12-character message shows its first
             // 8 characters and "...".
             contentstr = contentstr.Length > 9 ? contentstr.Substring(0, 8) + "..." : contentstr;
-            if (independ)
+            if (isNumberMode)
             {
 
                 TextNumber.text = GetNumberStr(data.phoneInfos[0].number);
@@ -113,8 +112,7 @@ namespace Assets.Scripts.UI.Phone
                     // button is hidden.
                     ButtonComfirm.gameObject.SetActive(false);
                     // Panel height is 290 for type 1 and 260 otherwise; the width is kept.
-                    int total = data.type == 1 ? 290 : 260;
-                    MultipleContacts.sizeDelta = new Vector2(MultipleContacts.sizeDelta.x, total);
+                    MultipleContacts.sizeDelta = new Vector2(MultipleContacts.sizeDelta.x, data.type == 1 ? 290 : 260);
                     TextMultMessage.enabled = data.type == 2;
                     TextMultMessage.text = contentstr;
                     UpdatePhoneInfos(data, contactProcess);
@@ -174,8 +172,7 @@ namespace Assets.Scripts.UI.Phone
             number = number.Replace("-", string.Empty);
 
             Debug.Log(number + ":::" + number.Length);
-            number = number.Length > 11 ? number.Substring(0, 11) + "..." : number;
-            return number;
+            return number.Length > 11 ? number.Substring(0, 11) + "..." : number;
         }
     }
 }

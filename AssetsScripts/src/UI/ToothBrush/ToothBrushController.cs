@@ -103,8 +103,7 @@ namespace Assets.Scripts.UI.ToothBrush
             GuiManager.Orientation = UiOrientation.Portrait;
             // Until a BLE event arrives, iOS starts on icon 1 (pulsing) and other platforms on
             // icon 0.
-            var i = PlatformTool.IsIos ? 1 : 0;
-            UiView.UpdateState(i);
+            UiView.UpdateState(PlatformTool.IsIos ? 1 : 0);
         }
         private void BleStateChange(object arg)
         {
@@ -128,8 +127,7 @@ namespace Assets.Scripts.UI.ToothBrush
             var data = (StatePaltformData)arg;
             // Toothbrush states are offset by 3 to use the later icons: state 2 maps to icon 5.
             // States above 2 are rejected by UpdateState.
-            var i = 3;
-            UiView.UpdateState(data.state + i);
+            UiView.UpdateState(data.state + 3);
 
 
             // Toothbrush state 2 closes the prize panel.

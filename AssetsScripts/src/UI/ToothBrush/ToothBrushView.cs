@@ -132,9 +132,8 @@ namespace Assets.Scripts.UI.ToothBrush
                     // new fade.
                     ImagePlay.DOKill(false);
                     ImagePlay.color = Color.white;
-                    var dofade = ImagePlay.DOFade(0, 1);
                     // Fades out over 1 second and back, repeating until killed.
-                    dofade.SetLoops(-1, LoopType.Yoyo);
+                    ImagePlay.DOFade(0, 1).SetLoops(-1, LoopType.Yoyo);
                 }
                 else
                 {

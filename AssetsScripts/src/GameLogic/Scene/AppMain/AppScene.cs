@@ -102,11 +102,10 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             Role.LocalScale = Vector3.one;
             yield return new WaitForSeconds(6);
             sceneObject.SetActive(true);
-            Color newColor = new Color(1, 1, 1, 1);
 
             foreach (var sceneRenderer in sceneRenderers)
             {
-                sceneRenderer.material.DOColor(newColor, 1);
+                sceneRenderer.material.DOColor(Color.white, 1);
             }
             AppUi.Show();
             AppUi.UpdateMainView(obj);
@@ -135,7 +134,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             mediaPlayerController.OnEnd += StopMediaPlayer;
             // A video error ends playback the same way a normal end does, so the scene camera and
             // app UI come back.
-            mediaPlayerController.OnVideoError += (errorCode, b) =>
+            mediaPlayerController.OnVideoError += (errorCode, errorCodeExtra) =>
             {
                 StopMediaPlayer();
             };
@@ -154,8 +153,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             // the prefab loads.
             CoroutineHelper.AddCallBackInFrames(() =>
             {
-                var weatherData = ((WeatherPlatformData)arg).weatherBean;
-                weather.LoadWeatherPrefab(weatherData.result.today.weather_id.fa);
+                weather.LoadWeatherPrefab(((WeatherPlatformData)arg).weatherBean.result.today.weather_id.fa);
             }, 3);
         }
 
@@ -245,8 +243,7 @@ namespace Assets.Scripts.GameLogic.Scene.AppMain
             sceneCamera = gameObject.GetChildByName("SceneCamera").GetComponent<Camera>();
             sceneCamera.enabled = true;
 
-            var wetherGameObject = gameObject.GetChildByName("WeatherPos");
-            weather = wetherGameObject.AddComponent<WeatherOperate>();
+            weather = gameObject.GetChildByName("WeatherPos").AddComponent<WeatherOperate>();
 
             videoCamera = gameObject.GetChildByName("Video").GetComponent<Camera>();
             mediaPlayerController = videoCamera.GetComponentInChildren<MediaPlayerCtrl>();
