@@ -20,7 +20,7 @@ namespace Tests
             var types = new[] { 2, 6, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19 }.Concat(Enumerable.Range(200, 14));
             var output = PlayerRun.Run(string.Concat(types.Select(t => "{\"TypeId\":" + t + ",\"Message\":{}}\n"))
                 + "{\"TypeId\":6}\n{\"TypeId\":999,\"Message\":{}}\n{\"TypeId\":6,\n{\"TypeId\":12,\"Message\":{\"state\":1}}\nwait 0.5\nscreen\n");
-            Assert.All(types.Where(t => t != 14), t => Assert.Contains("Unity commond type:" + (UnityCommondType)t + ",message:{}\n", output));
+            Assert.All(types.Where(t => (UnityCommondType)t != UnityCommondType.SensorDistance), t => Assert.Contains("Unity commond type:" + (UnityCommondType)t + ",message:{}\n", output));
             Assert.DoesNotContain("SensorDistance", output);
             Assert.Contains("type:Log,message:\n", output);
             Assert.Equal(new[] { "Error: platform contact but phone info is empty", "Error: can't find unitycommond name:999", "Error: JsonException: Input doesn't evaluate to proper JSON text" },

@@ -20,8 +20,7 @@ namespace Tests
         [Fact]
         public void UpdateMainViewListsTheDevices()
         {
-            var output = PlayerRun.Run("{\"TypeId\":200,\"Message\":{\"Smarts\":[{\"Id\":\"a1\",\"Type\":1,\"Name\":\"水晶\"},{\"Id\":\"t1\",\"Type\":2,\"Name\":\"牙刷\"}]}}\nscreen\n");
-            var screen = string.Join("\n", PlayerRun.LastScreen(output));
+            var screen = string.Join("\n", PlayerRun.LastScreen(PlayerRun.Run("{\"TypeId\":200,\"Message\":{\"Smarts\":[{\"Id\":\"a1\",\"Type\":1,\"Name\":\"水晶\"},{\"Id\":\"t1\",\"Type\":2,\"Name\":\"牙刷\"}]}}\nscreen\n")));
             Assert.Contains("SmartHomeButton(Clone) Image crystal\n          Text Text \"水晶\"", screen);
             Assert.Contains("SmartHomeButton(Clone) Image toothbrush\n          Text Text \"牙刷\"", screen);
         }

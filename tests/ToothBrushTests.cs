@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using Assets.Scripts.GameLogic.Scene.ToothBrush;
 using Assets.Scripts.Table;
 using MagicFramework.Manager.LogicLayer.Role.Actor;
 using Xunit;
@@ -70,7 +71,7 @@ namespace Tests
             Assert.Null(PlayerRun.Line(s[0], "Prize"));
             Assert.Equal("Button_Play Image play_clk Button", PlayerRun.Line(s[0], "Button_Play"));
             Assert.Equal("NewWukong(Clone) Animator BrushStart", PlayerRun.Line(s[0], "NewWukong(Clone)"));
-            Assert.Equal(12, s[0].Count(l => l.Contains(" Renderer ToothCry ")));
+            Assert.Equal(ToothBrushScene.MaxToothCount, s[0].Count(l => l.Contains(" Renderer ToothCry ")));
             Assert.Equal("NewWukong(Clone) Animator InsideBrush pos=(1, -1, 1)", PlayerRun.Line(s[1], "NewWukong(Clone)"));
             Assert.Matches(@"\n    Effects/Prefabs/ToothBrush/Eff_(Bohe|Molihua|Xiaohua) pos=", Tooth(s[1], 0));
             Assert.DoesNotContain("Effects/", Tooth(s[2], 0));
@@ -79,7 +80,7 @@ namespace Tests
             Assert.Equal("NewWukong(Clone) Animator OutsideBrush pos=(1, -1, -1)", PlayerRun.Line(s[3], "NewWukong(Clone)"));
             Assert.StartsWith("NewWukong(Clone) Animator BrushWait pos=", PlayerRun.Line(s[4], "NewWukong(Clone)"));
             Assert.Equal("NewWukong(Clone) Animator BrushEnd", PlayerRun.Line(s[5], "NewWukong(Clone)"));
-            Assert.Equal(12, s[6].Count(l => l.Contains(" Renderer ToothSmile ")));
+            Assert.Equal(ToothBrushScene.MaxToothCount, s[6].Count(l => l.Contains(" Renderer ToothSmile ")));
             Assert.Equal("NewWukong(Clone) Animator Idle", PlayerRun.Line(s[6], "NewWukong(Clone)"));
             Assert.Equal(2, Count(output, "state {ToothBrush} -----> state {Idle}"));
             Assert.DoesNotContain("Error:", output);

@@ -72,8 +72,7 @@ namespace Tests
         [Fact]
         public void ASecondPlayVideoPlaysTheNewUrl()
         {
-            var output = PlayerRun.Run(PlayVideo("5") + "wait 1\n" + PlayVideo("2") + "wait 0.6\nscreen\n");
-            var screen = PlayerRun.LastScreen(output);
+            var screen = PlayerRun.LastScreen(PlayerRun.Run(PlayVideo("5") + "wait 1\n" + PlayVideo("2") + "wait 0.6\nscreen\n"));
             AssertPlaying(screen, "Playing");
             Assert.EndsWith("/2", PlayerRun.Line(screen, "VideoPlayer"));
         }

@@ -27,8 +27,7 @@ namespace Tests
         [Fact]
         public void UpdateWeatherShowsThePrefabOfTheId()
         {
-            var output = PlayerRun.Run(Weather("01") + "screen\nwait 0.1\nscreen\n" + Weather("07") + "wait 0.1\nscreen\n");
-            var screens = output.Split("screen LandscapeLeft");
+            var screens = PlayerRun.Run(Weather("01") + "screen\nwait 0.1\nscreen\n" + Weather("07") + "wait 0.1\nscreen\n").Split("screen LandscapeLeft");
             Assert.Contains("  WeatherPos\n  Video", screens[1]);
             Assert.Contains("  WeatherPos\n    Cloudy(Clone)\n  Video", screens[2]);
             Assert.Contains("  WeatherPos\n    Rain(Clone)\n  Video", screens[3]);

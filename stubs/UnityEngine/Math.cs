@@ -133,20 +133,20 @@ namespace UnityEngine
             get { return new Quaternion(System.Numerics.Quaternion.Identity); }
         }
 
-        private const float Deg = (float)(180.0 / Math.PI);
+        private const float Rad2Deg = (float)(180.0 / Math.PI);
 
         public static Quaternion Euler(Vector3 euler)
         {
-            var y = System.Numerics.Quaternion.CreateFromAxisAngle(System.Numerics.Vector3.UnitY, euler.y / Deg);
-            var x = System.Numerics.Quaternion.CreateFromAxisAngle(System.Numerics.Vector3.UnitX, euler.x / Deg);
-            var z = System.Numerics.Quaternion.CreateFromAxisAngle(System.Numerics.Vector3.UnitZ, euler.z / Deg);
+            var y = System.Numerics.Quaternion.CreateFromAxisAngle(System.Numerics.Vector3.UnitY, euler.y / Rad2Deg);
+            var x = System.Numerics.Quaternion.CreateFromAxisAngle(System.Numerics.Vector3.UnitX, euler.x / Rad2Deg);
+            var z = System.Numerics.Quaternion.CreateFromAxisAngle(System.Numerics.Vector3.UnitZ, euler.z / Rad2Deg);
             return new Quaternion(y * x * z);
         }
 
         internal static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             var n = System.Numerics.Vector3.Normalize(new System.Numerics.Vector3(axis.x, axis.y, axis.z));
-            return new Quaternion(System.Numerics.Quaternion.CreateFromAxisAngle(n, angle / Deg));
+            return new Quaternion(System.Numerics.Quaternion.CreateFromAxisAngle(n, angle / Rad2Deg));
         }
 
         internal static Quaternion Inverse(Quaternion q)
@@ -181,7 +181,7 @@ namespace UnityEngine
                     y = (float)Math.Atan2(2 * (q.X * q.Z + q.W * q.Y), 1 - 2 * (q.X * q.X + q.Y * q.Y));
                     z = (float)Math.Atan2(2 * (q.X * q.Y + q.W * q.Z), 1 - 2 * (q.X * q.X + q.Z * q.Z));
                 }
-                return new Vector3(Wrap(x * Deg), Wrap(y * Deg), Wrap(z * Deg));
+                return new Vector3(Wrap(x * Rad2Deg), Wrap(y * Rad2Deg), Wrap(z * Rad2Deg));
             }
         }
 
